@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CoinScreen : MonoBehaviour {
+	public GameObject ComingSoonPanel;
+	public Text Title;
+	/// <summary>
+	/// Turns off colliders under the panel. ClosePanel.Close turns them back on.
+	/// </summary>
+	void OnMouseDown(){
+		GameObject.Find ("Sound").GetComponent<ToggleInputUnderNeathDialogue>().ToggleGameObjectBoxCollider (false);
+		ComingSoonPanel.SetActive (true);
+		Title.text = "Coins";
+	}
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,205 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+//This script is for when the card played by Main user is received here
+public sealed class MonoPInvokeCallbackAttribute : System.Attribute
+{
+	public MonoPInvokeCallbackAttribute (Type a_Type)
+	{
+	}
+}
+
+public class MultiplayerOpponentCardPlay : MonoBehaviour
+{
+	GameObject SeniorObject;
+	int SeniorPlayer;
+
+	public GameObject CutSplash;
+	int abcd;//For 1st card(from right) of player made by combine Cardback1, Cardback2 and Cardback3 :)
+	/// <summary>
+	/// Counter of calls for player 3, used like abcd.
+	/// </summary>
+	int j;
+	/// <summary>
+	/// Counter of calls for player 4, used like abcd.
+	/// </summary>
+	int k;
+	string player;
+	int index;
+
+	void Start ()
+	{
+	}
+
+	void Update ()
+	{
+		
+	}
+
+	//This Function will update card count of remaining cards to distribute after first 10 cards of each player
+	void userCardCount (int playerNumber)
+	{
+		//playerNumber = 1, then skip function
+		if (playerNumber == 1)
+			return;
+
+		// Each opponent has its own counter, and the value before the increment is passed on. For
+		// example, player 2's eleventh call gives index 10 and hides CardBack3.
+		if (playerNumber == 2) {
+			index = abcd;
+			abcd++;
+			CheckCardAnimation (index, playerNumber);
+		} else if (playerNumber == 3) {
+			index = j;
+			j++;
+			CheckCardAnimation (index, playerNumber);
+		} else if (playerNumber == 4) {
+			index = k;
+			k++;
+			CheckCardAnimation (index, playerNumber);
+		}
+
+	}
+
+	//Play opponent cards
+	public void PlayOpponentCard (int playerNumber, string cardGroup, int cardRank)
+	{
+		string player1 = "Player" + playerNumber;
+		// The counter advances before the hand is searched, so it counts every call for this
+		// player even when no card in the hand matches.
+		userCardCount (playerNumber);
+		// The loop does not stop at a match, so every card in the hand with this group and rank is
+		// turned and played.
+		foreach (GameObject card in GameObject.Find(player1).GetComponent<CardStackView>().cardObjectList) {
+			if (card != null) {
+				if (card.GetComponent<CardModel> ().cardGroup == cardGroup && card.GetComponent<CardModel> ().cardRank == cardRank) {
+					Debug.Log ("Card Group : " + card.GetComponent<CardModel> ().cardGroup);
+					Debug.Log ("Card Rank : " + card.GetComponent<CardModel> ().cardRank);
+					Debug.Log ("Player : " + player1);
+					//Set CutEffect if SurRung has happened
+					if (MultiPlayerGameManager.SurRung != string.Empty && card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung && MultiPlayerGameManager.Rung != MultiPlayerGameManager.SurRung) {
+						// These are cleared first because CheckSenior takes the first table card
+						// only while SeniorObject is null.
+						SeniorObject = null;
+						SeniorPlayer = 0;
+						CheckSenior ();
+						// The effect plays when the leading table card is not Rung, or is a lower
+						// Rung. With an empty table SeniorObject stays null and no effect plays.
+						if (SeniorObject != null && ((SeniorObject.GetComponent<CardModel> ().cardGroup != MultiPlayerGameManager.Rung) || (SeniorObject.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung && SeniorObject.GetComponent<CardModel> ().cardRank < card.GetComponent<CardModel> ().cardRank))) {
+							CutSplash.GetComponent<CutSplash> ().CutEffect ();
+						}
+					}
+					card.GetComponent<CardModel> ().ToggleFace (true);//Show card before playing
+					card.GetComponent<MultiPlayerCardPlay> ().playCard (player1, card);
+				}
+			}
+		}
+	}
+
+	void CheckCardAnimation (int index, int playerNumber)
+	{
+		// Only indices 10, 11 and 12 hide a card back; the first ten calls per player do nothing
+		// here.
+		if (index < 13) {
+			if (playerNumber == 2) {
+				if (index == 10) {
+					GameObject g = GameObject.Find ("CardBack3");
+					StartCoroutine (AnimateCard (g, new Vector3 (1050.0f, 50.0f, g.transform.position.z), 0.0f));
+					g.SetActive (false);
+				} else if (index == 11) {
+					GameObject g2 = GameObject.Find ("CardBack2");
+					StartCoroutine (AnimateCard (g2, new Vector3 (1050.0f, 45.0f, g2.transform.position.z), 0.0f));
+					g2.SetActive (false);
+				} else if (index == 12) {
+					// This stops every coroutine on this component, including card-back animations
+					// still running for players 3 and 4.
+					StopAllCoroutines ();
+					GameObject g3 = GameObject.Find ("CardBack1");
+					StartCoroutine (AnimateCard (g3, new Vector3 (1050.0f, 25.00001f, g3.transform.position.z), 0.0f));
+					g3.SetActive (false);
+				}
+			} else if (playerNumber == 3) {
+				if (index == 10) {
+					GameObject g = GameObject.Find ("CardBack7");
+					StartCoroutine (AnimateCard (g, new Vector3 (0.0f, 532.0f, g.transform.position.z), 0.0f));
+					g.SetActive (false);
+				} else if (index == 11) {
+					GameObject g2 = GameObject.Find ("CardBack8");
+					StartCoroutine (AnimateCard (g2, new Vector3 (0.0f, 530.0f, g2.transform.position.z), 0.0f));
+					g2.SetActive (false);
+				} else if (index == 12) {
+					GameObject g3 = GameObject.Find ("CardBack9");
+					StartCoroutine (AnimateCard (g3, new Vector3 (0.0f, 515.0f, g3.transform.position.z), 0.0f));
+					g3.SetActive (false);
+				}
+			} else if (playerNumber == 4) {
+				if (index == 10) {
+					GameObject g = GameObject.Find ("CardBack4");
+					StartCoroutine (AnimateCard (g, new Vector3 (-1050.0f, 28.0f, g.transform.position.z), 0.0f));
+					g.SetActive (false);
+				} else if (index == 11) {
+					GameObject g2 = GameObject.Find ("CardBack5");
+					StartCoroutine (AnimateCard (g2, new Vector3 (-1050.0f, 26.0f, g2.transform.position.z), 0.0f));
+					g2.SetActive (false);
+				} else if (index == 12) {
+					GameObject g3 = GameObject.Find ("CardBack6");
+					StartCoroutine (AnimateCard (g3, new Vector3 (-1050.0f, 11.0f, g3.transform.position.z), 0.0f));
+					g3.SetActive (false);
+				}
+			}
+		}
+	}
+
+	IEnumerator AnimateCard (GameObject gameObj, Vector3 targetPosition, float tiltAroundZ)
+	{
+		while (Vector3.Distance (transform.position, targetPosition) > 25.05f) {
+			gameObj.transform.localPosition = Vector3.Lerp (gameObj.transform.position, targetPosition, 10 * Time.deltaTime);
+			//tilt
+			Quaternion target = Quaternion.Euler (0, 0, tiltAroundZ);
+			gameObj.transform.rotation = Quaternion.Slerp (gameObj.transform.rotation, target, Time.deltaTime * 50.0f);
+			yield return null;
+		}
+		gameObj.SetActive (false);
+		yield return 0;
+	}
+
+	/// <summary>
+	/// The first table card starts as senior; after that only Rung or SurRung cards can replace it.
+	/// A Rung card beats SurRung, and within one group the higher rank wins.
+	/// </summary>
+	public void CheckSenior ()
+	{
+		//Check Senior card on Table
+		foreach (GameObject card in GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList) {
+			if (SeniorObject == null) {
+				SeniorObject = card;
+				SeniorPlayer = card.GetComponent<CardModel> ().playerNumber;
+			} else if (card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.SurRung || card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung) {
+				// This holds only when Rung and SurRung name the same group.
+				if (SeniorObject.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.SurRung && SeniorObject.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung) {
+					if (card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
+						SeniorObject = card;
+						SeniorPlayer = card.GetComponent<CardModel> ().playerNumber;
+					}
+				} else if (SeniorObject.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.SurRung) {
+					//Checks if Senior card is surRung and card group from turn is surRung and the rank is greater, then assign this card to senior
+					//OR
+					//If the card received is rung, then assign this card to senior
+					if ((card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.SurRung && card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank)
+					    || (card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung)) {
+						SeniorObject = card;
+						SeniorPlayer = card.GetComponent<CardModel> ().playerNumber;
+					}
+				} else if (SeniorObject.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung) {
+					//Checks if Senior card is rung and card group from turn is rung and the rank is greater, then assign this card to senior
+					if (card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung && card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
+						SeniorObject = card;
+						SeniorPlayer = card.GetComponent<CardModel> ().playerNumber;
+					}
+				}
+			}
+		}
+	}
+}
