@@ -1,10 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SFS2X.Core;
-using SFS2X.Entities;
-using SFS2X.Entities.Data;
-using SFS2X.Util;
-using SFS2X.Requests;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
