@@ -24,11 +24,10 @@ namespace Sfs2X
         // Either a raw message from the server or an event made on this side (connection, connection lost).
         private readonly ConcurrentQueue<object> inbox = new ConcurrentQueue<object>();
         private readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
-        private readonly object sendLock = new object();
-        private TcpClient client;
+        private readonly object sendLock = new object(), stateLock = new object();
+        private TcpClient client;      // the current connection; a reader of an older one stops queueing
         private StreamWriter writer;
         private volatile bool connected;
-        private int lostSent;
 
         public bool IsConnected { get { return connected; } }
         /// <summary>This client's user once logged in; PlayerId is its seat in the joined game room.</summary>
@@ -52,17 +51,22 @@ namespace Sfs2X
         public void Connect(string host, int port)
         {
             if (connected) return;
-            lostSent = 0;
-            var thread = new Thread(() => Run(host, port)) { IsBackground = true, Name = "Sfs2X reader" };
-            thread.Start();
+            var tcp = new TcpClient();
+            lock (stateLock) client = tcp;
+            new Thread(() => Run(tcp, host, port)) { IsBackground = true, Name = "Sfs2X reader" }.Start();
         }
 
+        /// <summary>Closes the connection; CONNECTION_LOST follows with "reason" "manual", and nothing after it.</summary>
         public void Disconnect()
         {
-            if (!connected) return;
-            connected = false;
-            Lost("manual");
-            try { client.Close(); } catch (Exception) { }
+            TcpClient tcp;
+            lock (stateLock)
+            {
+                if (!connected) { client = null; return; }  // also drops a connection still being made
+                tcp = client;
+                Lost(tcp, "manual");
+            }
+            tcp.Close();
         }
 
         public void Send(IRequest request)
@@ -70,7 +74,7 @@ namespace Sfs2X
             if (!connected) return;
             string line = request.ToMessage().ToJsonString();
             try { lock (sendLock) { writer.Write(line + "\n"); writer.Flush(); } }
-            catch (Exception) { connected = false; Lost("unknown"); }
+            catch (Exception) { lock (stateLock) Lost(client, "unknown"); }
         }
 
         /// <summary>Hands every queued event to its listeners, on the calling thread.</summary>
@@ -84,47 +88,50 @@ namespace Sfs2X
             }
         }
 
-        private void Run(string host, int port)
+        private void Run(TcpClient tcp, string host, int port)
         {
             StreamReader reader;
             try
             {
-                client = new TcpClient();
-                client.Connect(host, port);
-                client.NoDelay = true;
-                var stream = client.GetStream();
+                tcp.Connect(host, port);
+                tcp.NoDelay = true;
+                var stream = tcp.GetStream();
                 reader = new StreamReader(stream, new UTF8Encoding(false));
-                writer = new StreamWriter(stream, new UTF8Encoding(false));
-                connected = true;
-                Post(SFSEvent.CONNECTION, "success", true);
+                lock (stateLock)
+                {
+                    if (client != tcp) { tcp.Close(); return; }
+                    writer = new StreamWriter(stream, new UTF8Encoding(false));
+                    connected = true;
+                    Post(SFSEvent.CONNECTION, "success", true);
+                }
             }
             catch (Exception e)
             {
-                Post(SFSEvent.CONNECTION, "success", false, "errorMessage", e.Message);
+                lock (stateLock) if (client == tcp) Post(SFSEvent.CONNECTION, "success", false, "errorMessage", e.Message);
                 return;
             }
             try
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
-                    if (JsonNode.Parse(line) is JsonObject msg) inbox.Enqueue(msg);
+                {
+                    var msg = JsonNode.Parse(line) as JsonObject;
+                    lock (stateLock) { if (client != tcp || !connected) break; if (msg != null) inbox.Enqueue(msg); }
+                }
             }
             catch (Exception) { }
+            lock (stateLock) Lost(tcp, "unknown");
+        }
+
+        // Called under stateLock: the first end of the current connection is reported once.
+        private void Lost(TcpClient tcp, string reason)
+        {
+            if (client != tcp || !connected) return;
             connected = false;
-            Lost("unknown");
+            Post(SFSEvent.CONNECTION_LOST, "reason", reason);
         }
 
-        private void Lost(string reason)
-        {
-            if (Interlocked.Exchange(ref lostSent, 1) == 0) Post(SFSEvent.CONNECTION_LOST, "reason", reason);
-        }
-
-        private void Post(string type, params object[] kv)
-        {
-            var args = new Dictionary<string, object>();
-            for (int i = 0; i < kv.Length; i += 2) args[(string)kv[i]] = kv[i + 1];
-            inbox.Enqueue(new SFSEvent(type, args));
-        }
+        private void Post(string type, params object[] kv) { inbox.Enqueue(Event(type, kv)); }
 
         private static SFSEvent Event(string type, params object[] kv)
         {
