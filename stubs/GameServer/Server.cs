@@ -85,9 +85,9 @@ namespace GameServer
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    JsonObject m;
-                    try { m = JsonNode.Parse(line) as JsonObject; } catch (Exception) { continue; }
-                    if (m != null) lock (gate) Handle(c, m);
+                    // A malformed message is logged and dropped; the connection stays.
+                    try { if (JsonNode.Parse(line) is JsonObject m) lock (gate) Handle(c, m); }
+                    catch (Exception e) when (e is not IOException) { Log("bad message from " + c.Id + ": " + e.Message); }
                 }
             }
             catch (Exception) { }

@@ -168,6 +168,7 @@ namespace Sfs2X
             {
                 case "login":
                     MySelf = new User((int)m["user"]["id"], (string)m["user"]["name"], 0);
+                    LastJoinedRoom = null;
                     rooms.Clear();
                     foreach (var r in m["rooms"].AsArray()) RoomFrom(r);
                     return Event(SFSEvent.LOGIN, "user", MySelf);
