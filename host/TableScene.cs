@@ -132,6 +132,7 @@ public static class TableScene
         opponents.names = OpponentNames;
 
         WinningPanel(canvas, waitPanel);
+        TableMenus.Add();
     }
 
     static void WinningPanel(GameObject canvas, GameObject waitPanel)
