@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class TableTests
@@ -9,18 +11,248 @@ public class TableTests
         return Play.Get<CardStackView>(name);
     }
 
+    static CardStack Stack(string name)
+    {
+        return Play.Get<CardStack>(name);
+    }
+
+    static GameObject[] MyCards()
+    {
+        return View("Player1").cardObjectList.Where(card => card != null).ToArray();
+    }
+
+    static bool MyTurn()
+    {
+        return GameManager.playerTurn == 1 && GameManager.inputBool && !GameManager.isCollectingTrick
+            && View("CurrentTrickViewer").cardObjectList.Count < 4 && GameLogic.AllowCardPlay;
+    }
+
+    static void Deal(int seed, string trump)
+    {
+        Play.Start(3, seed, 1);
+        Play.Wait(7.5f);
+        Play.Tap(trump);
+        Play.Wait(8);
+    }
+
+    /// <summary>Plays a card of the led suit when there is one, until stop is true on our turn.</summary>
+    static bool PlayUntil(Func<bool> stop)
+    {
+        for (int step = 0; step < 600 && !GameManager.GameFinished; step++)
+        {
+            if (MyTurn())
+            {
+                if (stop())
+                    return true;
+                GameObject[] led = MyCards().Where(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung).ToArray();
+                GameObject card = led.Length > 0 ? led[0] : MyCards()[0];
+                Play.Tap(card.name);
+                Play.Tap(card.name);
+            }
+            Play.Wait(0.25f);
+        }
+        return false;
+    }
+
+    static void PlayWholeHand()
+    {
+        PlayUntil(() => false);
+        Play.Wait(3);
+    }
+
     [Fact]
     public void T1_DeckIsRevealedAndFiveCardsGoToEachSeatFromTheSelector()
     {
         Play.Start(3, seed: 1, rungSelector: 1);
         Play.Wait(2);
-        Assert.Equal(52, Play.Get<CardStack>("CardDealer").CardCount);
+        Assert.Equal(52, Stack("CardDealer").CardCount);
         Assert.True(View("CardDealer").cardObjectList.All(card => card.GetComponent<SpriteRenderer>().enabled));
 
         Play.Wait(5.5f);
         for (int seat = 1; seat <= 4; seat++)
-            Assert.Equal(5, Play.Get<CardStack>("Player" + seat).CardCount);
-        Assert.Equal(32, Play.Get<CardStack>("CardDealer").CardCount);
+            Assert.Equal(5, Stack("Player" + seat).CardCount);
+        Assert.Equal(32, Stack("CardDealer").CardCount);
         Assert.True(Play.Find("PanelBackGround").activeSelf);
+    }
+
+    [Fact]
+    public void T2_TappedSuitBecomesTrumpAndTheRestIsDealtOnceAndSorted()
+    {
+        Play.Start(3, seed: 1, rungSelector: 1);
+        Play.Wait(7.5f);
+        Play.Tap("Hearts");
+        Assert.Equal("tapped DeckImage", Engine.Tap("DeckImage"));
+        Play.Wait(8);
+
+        Assert.Equal("Hearts", GameManager.Rung);
+        Assert.Equal("Hearts", Play.Find("CurrentRung").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Null(Play.Find("PanelBackGround"));
+        for (int seat = 1; seat <= 4; seat++)
+            Assert.Equal(13, Stack("Player" + seat).CardCount);
+        Assert.Equal(0, Stack("CardDealer").CardCount);
+        int[] byPosition = MyCards().OrderBy(c => c.transform.position.x).Select(c => c.GetComponent<CardModel>().cardIndex).ToArray();
+        Assert.Equal(byPosition.OrderBy(c => c), byPosition);
+        Assert.Equal(1, GameManager.playerTurn);
+        Assert.True(Play.Find("user_glow_1").GetComponent<SpriteRenderer>().enabled);
+        Assert.True(Play.Find("CardBack1").transform.position.x > 800);
+    }
+
+    [Fact]
+    public void T3_ComputerSelectorPicksTheSuitOfItsHighestCard()
+    {
+        Play.Start(3, seed: 2, rungSelector: 3);
+        Play.Wait(7.5f);
+        string name = TableScene.OpponentNames[GameManager.character2];
+        Assert.Equal("Please Wait.\"" + name + "\" is Selecting Rung . . .", Play.Find("TextRungSelector").GetComponent<Text>().text);
+        CardModel highest = View("Player3").cardObjectList.Select(c => c.GetComponent<CardModel>()).Aggregate((a, b) => b.cardRank > a.cardRank ? b : a);
+
+        Play.Wait(10);
+        Assert.Equal(highest.cardGroup, GameManager.Rung);
+        Assert.Null(Play.Find("SelectingRungPanel"));
+        Assert.Equal(13, Stack("Player1").CardCount);
+        CardStack trick = Stack("CurrentTrickViewer");
+        Assert.Equal(3, trick.cardPlayers[trick.cards[0]]);
+    }
+
+    [Fact]
+    public void T4_WithoutATenTheDealAgainButtonRedeals()
+    {
+        Play.Start(3, seed: 1, rungSelector: 1);
+        // The first five cards dealt, all to seat 1, are Clubs 2 to 6.
+        CardStack dealer = Stack("CardDealer");
+        dealer.cards.RemoveAll(card => card < 5);
+        dealer.cards.InsertRange(0, new[] { 0, 1, 2, 3, 4 });
+        Play.Wait(7.5f);
+        Assert.True(Play.Find("BtnDealAgain").activeSelf);
+
+        Play.Tap("BtnDealAgain");
+        Play.Wait(0.1f);
+        Assert.NotSame(dealer, Stack("CardDealer"));
+        Assert.Null(Play.Find("BtnDealAgain"));
+        Play.Wait(7.5f);
+        Assert.Equal(5, Stack("Player1").CardCount);
+        Assert.Contains(View("Player1").cardObjectList, card => card.GetComponent<CardModel>().cardRank >= 10);
+    }
+
+    [Fact]
+    public void T5_FirstTapRaisesSecondPlaysAndOutOfTurnOnlySounds()
+    {
+        Deal(1, "Hearts");
+        GameObject card = MyCards()[3];
+        Play.Tap(card.name);
+        Assert.Equal(-530, card.transform.position.y);
+        Assert.Equal(0, Stack("TrickCollection").CardCount);
+
+        Play.Tap(card.name);
+        Assert.Equal(new[] { card.GetComponent<CardModel>().cardIndex }, Stack("CurrentTrickViewer").cards);
+        Assert.Equal(2, GameManager.playerTurn);
+        Assert.DoesNotContain(card, View("Player1").cardObjectList);
+
+        GameObject other = MyCards()[0];
+        Play.Tap(other.name);
+        Assert.True(Play.Find("Rung").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(-630, other.transform.position.y);
+    }
+
+    [Fact]
+    public void T5_ACardOffTheLedSuitShowsWrongCardPanelForTwoSeconds()
+    {
+        Deal(1, "Hearts");
+        Assert.True(PlayUntil(() => GameManager.SurRung != string.Empty
+            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung)
+            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)));
+        GameObject wrong = MyCards().First(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung);
+        Play.Tap(wrong.name);
+        Assert.True(Play.Find("WrongCardPanel").activeSelf);
+        Assert.Contains(wrong, View("Player1").cardObjectList);
+
+        Play.Wait(2.5f);
+        Assert.Null(Play.Find("WrongCardPanel"));
+    }
+
+    [Fact]
+    public void T5_TrumpingALedSuitShowsTheCutSplash()
+    {
+        Deal(1, "Hearts");
+        Assert.True(PlayUntil(() => GameManager.SurRung != string.Empty && GameManager.SurRung != GameManager.Rung
+            && MyCards().All(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)
+            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung)
+            && View("CurrentTrickViewer").cardObjectList.All(c => c.GetComponent<CardModel>().cardGroup != GameManager.Rung)));
+        GameObject trump = MyCards().First(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung);
+        Play.Tap(trump.name);
+        Play.Tap(trump.name);
+        Assert.True(Play.Find("CutSplash").activeSelf);
+    }
+
+    [Fact]
+    public void T7_T8_AWholeHandEndsOnTheWinningPanelWithTheTeamScore()
+    {
+        Deal(1, "Hearts");
+        PlayWholeHand();
+
+        Assert.Equal(13, GameManager.tricksPlayer1 + GameManager.tricksPlayer2 + GameManager.tricksPlayer3 + GameManager.tricksPlayer4);
+        Assert.Equal(52, Stack("TrickCollection").CardCount);
+        Assert.True(GameManager.GameFinished);
+        Assert.True(Play.Find("PanelWinningScreen").activeSelf);
+        bool team1 = GameManager.tricksPlayer1 + GameManager.tricksPlayer3 > GameManager.tricksPlayer2 + GameManager.tricksPlayer4;
+        Assert.Equal(team1 ? "01" : "00", Play.Find("ScoreTeam1").GetComponent<TextMesh>().text);
+        Assert.Equal(team1 ? "00" : "01", Play.Find("ScoreTeam2").GetComponent<TextMesh>().text);
+        Assert.Equal(team1 ? 1 : 2, GameManager.RungSelector);
+        Assert.Equal("Tricks : " + GameManager.tricksPlayer2, Play.Find("WinTrickPlayer2").GetComponent<Text>().text);
+        Assert.Equal(TableScene.OpponentNames[GameManager.character1], Play.Find("NamePlayer2").GetComponent<Text>().text);
+        Assert.NotNull(Play.Find(team1 ? "WinnerTeam1" : "WinnerTeam2"));
+        Assert.Equal(team1 ? 550 : 500, PlayerPrefs.GetInt("AvailableCoins", 500));
+    }
+
+    [Fact]
+    public void T9_PlayAgainKeepsTheScoreAndQuitResetsIt()
+    {
+        Deal(1, "Hearts");
+        PlayWholeHand();
+        int score1 = GameManager.scoreTeam1, score2 = GameManager.scoreTeam2;
+
+        Play.Tap("PlayAgain");
+        Play.Wait(8);
+        Assert.Equal(score1, GameManager.scoreTeam1);
+        Assert.Equal(score2, GameManager.scoreTeam2);
+        Assert.Equal(0, GameManager.tricksPlayer2);
+        Assert.Equal(20, Stack("Player1").CardCount + Stack("Player2").CardCount + Stack("Player3").CardCount + Stack("Player4").CardCount);
+
+        Engine.FindAny("PanelWinningScreen").SetActive(true);
+        Play.Tap("Quit");
+        Play.Wait(0.1f);
+        Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(0, GameManager.scoreTeam1 + GameManager.scoreTeam2);
+        Assert.Equal(1, GameManager.RungSelector);
+    }
+
+    [Fact]
+    public void T10_TappingTheCurrentTrickShowsAndHidesItsCards()
+    {
+        Deal(1, "Hearts");
+        PlayUntil(() => View("CurrentTrickViewer").cardObjectList.Count == 3);
+        Func<bool[]> shown = () => View("CurrentTrickViewer").cardObjectList.Select(c => c.GetComponent<SpriteRenderer>().enabled).ToArray();
+        Assert.All(shown(), Assert.False);
+
+        Play.Tap("CurrentTrickViewer");
+        Assert.All(shown(), Assert.True);
+        Play.Tap("CurrentTrickViewer");
+        Assert.All(shown(), Assert.False);
+    }
+
+    [Fact]
+    public void T11_ThreeDistinctOpponentsWithNamesAndAvatars()
+    {
+        Play.Start(3, seed: 5);
+        Play.Wait(0.1f);
+        int[] characters = { GameManager.character1, GameManager.character2, GameManager.character3 };
+        Assert.Equal(3, characters.Distinct().Count());
+        Assert.All(characters, c => Assert.InRange(c, 0, 5));
+        for (int seat = 2; seat <= 4; seat++)
+        {
+            string name = TableScene.OpponentNames[characters[seat - 2]];
+            Assert.Equal(name, Play.Find("UserNamePlayer" + seat).GetComponent<TextMesh>().text);
+            Assert.Equal(name, Play.Find("AvatarPlayer" + seat).GetComponent<SpriteRenderer>().sprite.name);
+        }
     }
 }
