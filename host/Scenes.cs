@@ -6,11 +6,11 @@ public static class Scenes
     public static void Register()
     {
         Engine.ClearScenes();
-        Engine.AddScene("MenuScene", () => { });
-        Engine.AddScene("LoginScene", () => { });
-        Engine.AddScene("MenuSceneAfterLogin", () => { });
+        Engine.AddScene("MenuScene", MenuScenes.Menu);
+        Engine.AddScene("LoginScene", MenuScenes.Login);
+        Engine.AddScene("MenuSceneAfterLogin", MenuScenes.Menu);
         Engine.AddScene("MainTableSceneNew", TableScene.Offline);
-        Engine.AddScene("TutorialScene", () => { });
+        Engine.AddScene("TutorialScene", TutorialScene.Tutorial);
         Engine.AddScene("MultiplayerGameScene", () => { });
     }
 }

@@ -34,6 +34,7 @@ public class MenuScript : MonoBehaviour {
 	{
 		anim.enabled = true;
 		anim.Play("MenuAnimation 0");
+		StartCoroutine(GamePause());
 		// This uses "Manager" whereas the other panels use "Sound" for the same collider toggle.
 		GameObject.Find ("Manager").GetComponent<ToggleInputUnderNeathDialogue> ().ToggleGameObjectBoxCollider (false);
 	}

@@ -41,6 +41,13 @@ public static class Play
         GameManager.SeniorObject = null;
         GameLogic.AllowCardPlay = true;
 
+        // A new start has nobody signed in and no ad shown.
+        Facebook.Unity.FB.LogOut();
+        GameManager.FBLogin = 0;
+        GameManager.userProfilePicture = ApplicationManager.userProfilePicture = null;
+        GameManager.userProfileName = ApplicationManager.userProfileName = string.Empty;
+        GoogleMobileAds.Api.InterstitialAd.ShowCount = 0;
+
         Engine.LoadScene(scene);
     }
 
