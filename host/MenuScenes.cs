@@ -13,7 +13,7 @@ public static class MenuScenes
         Build.Sprite("MenuBackground", "MenuBackground", 0, 0);
         GameObject sound = Build.Obj("Sound");
         sound.AddComponent<AudioSource>();
-        Build.Obj("SfsController").AddComponent<LobbyController>();
+        OnlineScene.Lobby(Build.Obj("SfsController"));
         Build.Obj("AdMobBanner").AddComponent<AdMobBannerScript>();
         GameObject canvas = Build.Obj("Canvas");
         GameObject waitPanel = Build.Inactive(Build.Image("WaitPanel", "WaitPanel", canvas));

@@ -11,6 +11,6 @@ public static class Scenes
         Engine.AddScene("MenuSceneAfterLogin", MenuScenes.Menu);
         Engine.AddScene("MainTableSceneNew", TableScene.Offline);
         Engine.AddScene("TutorialScene", TutorialScene.Tutorial);
-        Engine.AddScene("MultiplayerGameScene", () => { });
+        Engine.AddScene("MultiplayerGameScene", OnlineScene.Online);
     }
 }

@@ -9,7 +9,7 @@ public static class TableScene
     static readonly string[] RankNames = { "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K", "A" };
 
     /// <summary>The card template: 52 named blank faces and a back.</summary>
-    static GameObject CardTemplate()
+    public static GameObject CardTemplate()
     {
         GameObject card = Build.Inactive(Build.Sprite("Card", "CardBack", 0, 0));
         card.AddComponent<BoxCollider2D>();
@@ -21,7 +21,7 @@ public static class TableScene
         return card;
     }
 
-    static CardStack Stack(string name, GameObject cardPrefab, float x, float y, int playerNumber, Vector3 offset)
+    public static CardStack Stack(string name, GameObject cardPrefab, float x, float y, int playerNumber, Vector3 offset)
     {
         GameObject obj = Build.Obj(name, null, x, y);
         CardStack stack = obj.AddComponent<CardStack>();

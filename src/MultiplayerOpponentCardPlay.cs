@@ -70,8 +70,7 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 		// The counter advances before the hand is searched, so it counts every call for this
 		// player even when no card in the hand matches.
 		userCardCount (playerNumber);
-		// The loop does not stop at a match, so every card in the hand with this group and rank is
-		// turned and played.
+		// The loop stops at the match: playCard empties the card's slot in the list being walked.
 		foreach (GameObject card in GameObject.Find(player1).GetComponent<CardStackView>().cardObjectList) {
 			if (card != null) {
 				if (card.GetComponent<CardModel> ().cardGroup == cardGroup && card.GetComponent<CardModel> ().cardRank == cardRank) {
@@ -93,6 +92,7 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 					}
 					card.GetComponent<CardModel> ().ToggleFace (true);//Show card before playing
 					card.GetComponent<MultiPlayerCardPlay> ().playCard (player1, card);
+					break;
 				}
 			}
 		}

@@ -1,0 +1,193 @@
+// The host's online parts: scene 5 "MultiplayerGameScene" with the objects that the online table's
+// scripts look up, and the lobby (the list of online games) that scenes 0 and 2 carry.
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class OnlineScene
+{
+    /// <summary>The lobby's fields and UI under the scene's "SfsController".</summary>
+    public static void Lobby(GameObject sfsController)
+    {
+        LobbyController lobby = sfsController.GetComponent<LobbyController>();
+        if (lobby == null)
+            lobby = sfsController.AddComponent<LobbyController>();
+        GameObject list = Build.Obj("GamesList", sfsController, 700, 150);
+        Build.Text("GamesListTitle", "Online games", list, 700, 150);
+        Build.Button("CreateGame", list, lobby.createGame, 900, 150);
+
+        GameObject item = Build.Inactive(Build.Image("RoomListItem", "RoomListItem", list, 700, 150));
+        RoomListItem model = item.AddComponent<RoomListItem>();
+        model.button = item.AddComponent<Button>();
+        model.RoomName = Build.Text("RoomName", "", item, 600, 150).GetComponent<Text>();
+        model.RoomType = Build.Text("RoomType", "", item, 750, 150).GetComponent<Text>();
+        model.RoomPlayers = Build.Text("RoomPlayers", "0", item, 850, 150).GetComponent<Text>();
+        model.RoomStatus = Build.Image("RoomStatus", null, item, 900, 150).GetComponent<Image>();
+        model.lockImage = new Sprite("Lock");
+        model.unLockImage = new Sprite("Unlock");
+        lobby.roomListItem = item;
+        lobby.gamesList = list.transform;
+    }
+
+    public static void Online()
+    {
+        GameObject card = TableScene.CardTemplate();
+        MultiPlayerCardPlay cardPlay = card.AddComponent<MultiPlayerCardPlay>();
+
+        Build.Sprite("Table with Logo", "Table with Logo", 0, 0).AddComponent<AudioSource>();
+        GameObject mainScreen = Build.Obj("main screen_style_new");
+        mainScreen.AddComponent<AudioSource>();
+        Build.Obj("Rung").AddComponent<AudioSource>();
+        Build.Sprite("CurrentRung", null, 900, 420);
+
+        // The deck comes from the server in its order, so it is not a game deck that shuffles itself.
+        CardStack dealer = TableScene.Stack("CardDealer", card, 0, 0, 0, Vector3.zero);
+        dealer.gameObject.AddComponent<AudioSource>();
+        GameObject deckImage = Build.Tappable("DeckImage", "DeckImage", 0, 0);
+
+        CardStack[] players = new CardStack[5];
+        float[] seatX = { -800, 1000, 0, -1000 };
+        float[] seatY = { -400, 150, 400, 150 };
+        float[] handX = { -692, 1050, 0, -1050 };
+        float[] handY = { -630, 0, 530, 0 };
+        GameObject profiles = Build.Obj("ProfileStyle");
+        SetProfileStyle profileStyle = profiles.AddComponent<SetProfileStyle>();
+        for (int i = 1; i <= 4; i++)
+        {
+            Vector3 offset = i == 1 ? new Vector3(145, 0, 0) : Vector3.zero;
+            players[i] = TableScene.Stack("Player" + i, card, handX[i - 1], handY[i - 1], i, offset);
+            players[i].gameObject.AddComponent<PlayerModel>().playerAvatar = new Sprite("AvatarPlayer" + i);
+            Build.Sprite("crown" + i, "crown", seatX[i - 1], seatY[i - 1] + 60, null, false);
+            Build.Sprite("user_glow_" + i, "user_glow", seatX[i - 1], seatY[i - 1], null, false);
+            Build.TextMesh("TrickPlayer" + i, "Tricks : 0", seatX[i - 1], seatY[i - 1] - 100);
+            Build.Sprite("ProfilePlayer" + i, null, seatX[i - 1], seatY[i - 1], profiles);
+        }
+        profileStyle.profile1 = Engine.FindAny("ProfilePlayer1");
+        profileStyle.profile2 = Engine.FindAny("ProfilePlayer2");
+        profileStyle.profile3 = Engine.FindAny("ProfilePlayer3");
+        profileStyle.profile4 = Engine.FindAny("ProfilePlayer4");
+        profileStyle.Rectangle = Build.Sprite("Rectangle", null, -800, -500, profiles);
+        profileStyle.imgProfile1 = new Sprite("Profile1");
+        profileStyle.imgProfile1_new = new Sprite("Profile1_new");
+        profileStyle.imgProfile2 = new Sprite("Profile2");
+        profileStyle.imgProfile2_new = new Sprite("Profile2_new");
+        profileStyle.rectangle_green = new Sprite("rectangle_green");
+        profileStyle.rectangle_red = new Sprite("rectangle_red");
+
+        TableScene.Stack("TrickCollection", card, 0, 0, 0, Vector3.zero);
+        GameObject trickViewer = TableScene.Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0)).gameObject;
+        trickViewer.AddComponent<BoxCollider2D>();
+        trickViewer.AddComponent<ViewCurrentTrick>().CurrentCardViewer = trickViewer;
+        for (int i = 1; i <= 9; i++)
+            Build.Sprite("CardBack" + i, "CardBack", 0, 0);
+        Build.TextMesh("ScoreTeam1", "00", -900, 500);
+        Build.TextMesh("ScoreTeam2", "00", 900, 500);
+
+        GameObject canvas = Build.Obj("Canvas");
+        GameObject waitPanel = Build.Inactive(Build.Image("WaitPanel", "WaitPanel", canvas));
+        Build.Text("WaitText", "Please Wait . . .", waitPanel);
+        GameObject wrongCardPanel = Build.Inactive(Build.Image("WrongCardPanel", "WrongCardPanel", canvas));
+        Build.Text("WrongCardText", "Please play a card of the suit led", wrongCardPanel);
+        GameObject cutImage = Build.Inactive(Build.Image("CutSplash", "CutSplash", canvas));
+        cutImage.AddComponent<AudioSource>();
+        GameObject selectingRungPanel = Build.Inactive(Build.Image("SelectingRungPanel", "SelectingRungPanel", canvas));
+        GameObject textRungSelector = Build.Text("TextRungSelector", "", selectingRungPanel);
+
+        // The turn ring (RPB): 21 seconds counted down one a second.
+        GameObject ring = Build.Inactive(Build.Image("LoadingBar", "LoadingBar", canvas, -800, -300));
+        ring.AddComponent<AudioSource>();
+        RPB rpb = ring.AddComponent<RPB>();
+        rpb.LoadingBar = ring.transform;
+        rpb.TextIndicator = Build.Text("TimeLeft", "", ring, -800, -300).transform;
+        typeof(RPB).GetField("speed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(rpb, 1f);
+
+        // The trump dialogue: its buttons first run SelectRung.RungSelected, as wired in the scene.
+        GameObject modalObject = Build.Obj("ModalPanel", canvas);
+        ModalPanel modalPanel = modalObject.AddComponent<ModalPanel>();
+        GameObject panelBackGround = Build.Inactive(Build.Image("PanelBackGround", "PanelBackGround", modalObject));
+        SelectRung selectRung = panelBackGround.AddComponent<SelectRung>();
+        selectRung.WaitPanel = waitPanel;
+        modalPanel.modalPanelObject = panelBackGround;
+        modalPanel.clubButton = Build.Button("Clubs", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
+        modalPanel.spadeButton = Build.Button("Spades", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
+        modalPanel.diamondButton = Build.Button("Diamonds", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
+        modalPanel.heartButton = Build.Button("Hearts", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
+        GameObject btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", canvas, selectRung.DealAgain));
+
+        GameObject manager = Build.Obj("Manager");
+        TestModalPanel testModalPanel = manager.AddComponent<TestModalPanel>();
+        testModalPanel.club = new Sprite("Clubs");
+        testModalPanel.spade = new Sprite("Spades");
+        testModalPanel.diamond = new Sprite("Diamonds");
+        testModalPanel.heart = new Sprite("Hearts");
+        manager.AddComponent<ToggleInputUnderNeathDialogue>().gameObjectList = new GameObject[] { deckImage, trickViewer };
+
+        mainScreen.AddComponent<CutSplash>().CutImage = cutImage;
+        MultiPlayerDealer multiPlayerDealer = mainScreen.AddComponent<MultiPlayerDealer>();
+        multiPlayerDealer.dealer = dealer;
+        multiPlayerDealer.player1 = players[1];
+        multiPlayerDealer.player2 = players[2];
+        multiPlayerDealer.player3 = players[3];
+        multiPlayerDealer.player4 = players[4];
+        multiPlayerDealer.BtnDealAgain = btnDealAgain;
+        multiPlayerDealer.SelectingRungPanel = selectingRungPanel;
+        multiPlayerDealer.TextRungSelector = textRungSelector;
+
+        cardPlay.WrongCardPanel = wrongCardPanel;
+        cardPlay.CutSplash = mainScreen;
+        cardPlay.LoadingBar = ring.transform;
+
+        GameObject gameManager = Build.Obj("GameManager");
+        gameManager.AddComponent<AudioSource>();
+        gameManager.AddComponent<MultiPlayerGameManager>().LoadingBar = ring.transform;
+        gameManager.AddComponent<WrongCardPanelScript>().WrongCardPanel = wrongCardPanel;
+        Build.Obj("MultiPlayerGameManager").AddComponent<AudioSource>();
+
+        GameObject sfsController = Build.Obj("SFSController");
+        sfsController.AddComponent<SFSGameController>();
+        sfsController.AddComponent<MultiplayerOpponentCardPlay>().CutSplash = mainScreen;
+        sfsController.AddComponent<MultiplayerTimeUpCardPlay>().CutSplash = mainScreen;
+
+        WinningPanel(canvas, waitPanel);
+    }
+
+    static void WinningPanel(GameObject canvas, GameObject waitPanel)
+    {
+        GameObject winManager = Build.Obj("WinManager");
+        WinningPanel winningPanel = winManager.AddComponent<WinningPanel>();
+        WinningFunc winningFunc = winManager.AddComponent<WinningFunc>();
+        winningFunc.WaitPanel = waitPanel;
+
+        GameObject panel = Build.Inactive(Build.Image("PanelWinningScreen", "PanelWinningScreen", canvas));
+        winningPanel.winningPanelObject = panel;
+        panel.AddComponent<AudioSource>();
+        MultiplayerWinningScreen winScreen = panel.AddComponent<MultiplayerWinningScreen>();
+        for (int i = 1; i <= 4; i++)
+        {
+            Build.Text("WinTrickPlayer" + i, "", panel);
+            Build.Image("ImageProfile" + i, "ImageProfile" + i, panel);
+            Build.Text("NamePlayer" + i, "", panel);
+        }
+        winScreen.profile1 = Build.Image("ProfileFrame1", null, panel);
+        winScreen.profile2 = Build.Image("ProfileFrame2", null, panel);
+        winScreen.profile3 = Build.Image("ProfileFrame3", null, panel);
+        winScreen.profile4 = Build.Image("ProfileFrame4", null, panel);
+        winScreen.imgProfile1_new = new Sprite("Profile1_new");
+        winScreen.imgProfile2_new = new Sprite("Profile2_new");
+        Build.Text("WinScoreTeam1", "", panel);
+        Build.Text("WinScoreTeam2", "", panel);
+        winScreen.winner1 = Build.Inactive(Build.Image("WinnerTeam1", "Winner", panel));
+        winScreen.winner2 = Build.Inactive(Build.Image("WinnerTeam2", "Winner", panel));
+        winScreen.glow1 = Build.Inactive(Build.Image("GlowTeam1", "Glow", panel));
+        winScreen.glow2 = Build.Inactive(Build.Image("GlowTeam2", "Glow", panel));
+
+        RulesScript rules = panel.AddComponent<RulesScript>();
+        rules.RuleNoTrickWithAce = Build.Image("RuleNoTrickWithAce", null, panel);
+        rules.RuleNoAceOnAce = Build.Image("RuleNoAceOnAce", null, panel);
+        rules.checkedBox = new Sprite("CheckedBox");
+        rules.unCheckedBox = new Sprite("UncheckedBox");
+
+        Build.Button("PlayAgain", panel, winningFunc.PlayAgainMultiPlayer);
+        Build.Button("Quit", panel, winningFunc.QuitMultiPlayer);
+    }
+}
