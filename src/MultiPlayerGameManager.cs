@@ -442,14 +442,10 @@ public class MultiPlayerGameManager : MonoBehaviour
             yield return new WaitForSeconds(interval);
         }
         yield return new WaitForSeconds(1.0f);
-        // Scene 5 deals with MultiPlayerDealer.
+        // Scene 5 does not deal here.
         if (Application.loadedLevel != 5)
         {
             GameObject.Find("main screen_style_new").GetComponent<DebugDealer>().DealCards(MultiPlayerGameManager.RungSelector);
-        }
-        else
-        {
-            GameObject.Find("main screen_style_new").GetComponent<MultiPlayerDealer>().DealCards(MultiPlayerGameManager.RungSelector);
         }
     }
 

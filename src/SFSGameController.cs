@@ -148,6 +148,14 @@ public class SFSGameController : MonoBehaviour
 		{
 			dealer.dealer.Push(card);
 		}
+		// MultiPlayerGameManager reveals the deck card by card; the first round is dealt a second later.
+		List<GameObject> deckCards = dealer.dealer.GetComponent<CardStackView>().cardObjectList;
+		while (deckCards.Count < 52 || !deckCards[51].GetComponent<SpriteRenderer>().enabled)
+		{
+			yield return null;
+		}
+		yield return new WaitForSeconds(1.0f);
+		dealer.DealCards(MultiPlayerGameManager.RungSelector);
 	}
 
 	int Local(int serverSeat)
