@@ -33,34 +33,15 @@ public static class OnlineScene
     {
         GameObject card = TableScene.CardTemplate();
         MultiPlayerCardPlay cardPlay = card.AddComponent<MultiPlayerCardPlay>();
-
-        Build.Sprite("Table with Logo", "Table with Logo", 0, 0).AddComponent<AudioSource>();
-        GameObject mainScreen = Build.Obj("main screen_style_new");
-        mainScreen.AddComponent<AudioSource>();
-        Build.Obj("Rung").AddComponent<AudioSource>();
-        Build.Sprite("CurrentRung", null, 900, 420);
-
         // The deck comes from the server in its order, so it is not a game deck that shuffles itself.
-        CardStack dealer = TableScene.Stack("CardDealer", card, 0, 0, 0, Vector3.zero);
-        dealer.gameObject.AddComponent<AudioSource>();
-        GameObject deckImage = Build.Tappable("DeckImage", "DeckImage", 0, 0);
+        TableScene.Table table = TableScene.Common(card);
 
-        CardStack[] players = new CardStack[5];
-        float[] seatX = { -800, 1000, 0, -1000 };
-        float[] seatY = { -400, 150, 400, 150 };
-        float[] handX = { -692, 1050, 0, -1050 };
-        float[] handY = { -630, 0, 530, 0 };
         GameObject profiles = Build.Obj("ProfileStyle");
         SetProfileStyle profileStyle = profiles.AddComponent<SetProfileStyle>();
         for (int i = 1; i <= 4; i++)
         {
-            Vector3 offset = i == 1 ? new Vector3(145, 0, 0) : Vector3.zero;
-            players[i] = TableScene.Stack("Player" + i, card, handX[i - 1], handY[i - 1], i, offset);
-            players[i].gameObject.AddComponent<PlayerModel>().playerAvatar = new Sprite("AvatarPlayer" + i);
-            Build.Sprite("crown" + i, "crown", seatX[i - 1], seatY[i - 1] + 60, null, false);
-            Build.Sprite("user_glow_" + i, "user_glow", seatX[i - 1], seatY[i - 1], null, false);
-            Build.TextMesh("TrickPlayer" + i, "Tricks : 0", seatX[i - 1], seatY[i - 1] - 100);
-            Build.Sprite("ProfilePlayer" + i, null, seatX[i - 1], seatY[i - 1], profiles);
+            table.players[i].gameObject.AddComponent<PlayerModel>().playerAvatar = new Sprite("AvatarPlayer" + i);
+            Build.Sprite("ProfilePlayer" + i, null, table.seatX[i - 1], table.seatY[i - 1], profiles);
         }
         profileStyle.profile1 = Engine.FindAny("ProfilePlayer1");
         profileStyle.profile2 = Engine.FindAny("ProfilePlayer2");
@@ -74,81 +55,40 @@ public static class OnlineScene
         profileStyle.rectangle_green = new Sprite("rectangle_green");
         profileStyle.rectangle_red = new Sprite("rectangle_red");
 
-        TableScene.Stack("TrickCollection", card, 0, 0, 0, Vector3.zero);
-        GameObject trickViewer = TableScene.Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0)).gameObject;
-        trickViewer.AddComponent<BoxCollider2D>();
-        trickViewer.AddComponent<ViewCurrentTrick>().CurrentCardViewer = trickViewer;
-        for (int i = 1; i <= 9; i++)
-            Build.Sprite("CardBack" + i, "CardBack", 0, 0);
-        Build.TextMesh("ScoreTeam1", "00", -900, 500);
-        Build.TextMesh("ScoreTeam2", "00", 900, 500);
-
-        GameObject canvas = Build.Obj("Canvas");
-        GameObject waitPanel = Build.Inactive(Build.Image("WaitPanel", "WaitPanel", canvas));
-        Build.Text("WaitText", "Please Wait . . .", waitPanel);
-        GameObject wrongCardPanel = Build.Inactive(Build.Image("WrongCardPanel", "WrongCardPanel", canvas));
-        Build.Text("WrongCardText", "Please play a card of the suit led", wrongCardPanel);
-        GameObject cutImage = Build.Inactive(Build.Image("CutSplash", "CutSplash", canvas));
-        cutImage.AddComponent<AudioSource>();
-        GameObject selectingRungPanel = Build.Inactive(Build.Image("SelectingRungPanel", "SelectingRungPanel", canvas));
-        GameObject textRungSelector = Build.Text("TextRungSelector", "", selectingRungPanel);
-
         // The turn ring (RPB): 21 seconds counted down one a second.
-        GameObject ring = Build.Inactive(Build.Image("LoadingBar", "LoadingBar", canvas, -800, -300));
+        GameObject ring = Build.Inactive(Build.Image("LoadingBar", "LoadingBar", table.canvas, -800, -300));
         ring.AddComponent<AudioSource>();
         RPB rpb = ring.AddComponent<RPB>();
         rpb.LoadingBar = ring.transform;
         rpb.TextIndicator = Build.Text("TimeLeft", "", ring, -800, -300).transform;
         typeof(RPB).GetField("speed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(rpb, 1f);
 
-        // The trump dialogue: its buttons first run SelectRung.RungSelected, as wired in the scene.
-        GameObject modalObject = Build.Obj("ModalPanel", canvas);
-        ModalPanel modalPanel = modalObject.AddComponent<ModalPanel>();
-        GameObject panelBackGround = Build.Inactive(Build.Image("PanelBackGround", "PanelBackGround", modalObject));
-        SelectRung selectRung = panelBackGround.AddComponent<SelectRung>();
-        selectRung.WaitPanel = waitPanel;
-        modalPanel.modalPanelObject = panelBackGround;
-        modalPanel.clubButton = Build.Button("Clubs", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        modalPanel.spadeButton = Build.Button("Spades", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        modalPanel.diamondButton = Build.Button("Diamonds", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        modalPanel.heartButton = Build.Button("Hearts", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        GameObject btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", canvas, selectRung.DealAgain));
+        MultiPlayerDealer multiPlayerDealer = table.mainScreen.AddComponent<MultiPlayerDealer>();
+        multiPlayerDealer.dealer = table.dealer;
+        multiPlayerDealer.player1 = table.players[1];
+        multiPlayerDealer.player2 = table.players[2];
+        multiPlayerDealer.player3 = table.players[3];
+        multiPlayerDealer.player4 = table.players[4];
+        multiPlayerDealer.BtnDealAgain = table.btnDealAgain;
+        multiPlayerDealer.SelectingRungPanel = table.selectingRungPanel;
+        multiPlayerDealer.TextRungSelector = table.textRungSelector;
 
-        GameObject manager = Build.Obj("Manager");
-        TestModalPanel testModalPanel = manager.AddComponent<TestModalPanel>();
-        testModalPanel.club = new Sprite("Clubs");
-        testModalPanel.spade = new Sprite("Spades");
-        testModalPanel.diamond = new Sprite("Diamonds");
-        testModalPanel.heart = new Sprite("Hearts");
-        manager.AddComponent<ToggleInputUnderNeathDialogue>().gameObjectList = new GameObject[] { deckImage, trickViewer };
-
-        mainScreen.AddComponent<CutSplash>().CutImage = cutImage;
-        MultiPlayerDealer multiPlayerDealer = mainScreen.AddComponent<MultiPlayerDealer>();
-        multiPlayerDealer.dealer = dealer;
-        multiPlayerDealer.player1 = players[1];
-        multiPlayerDealer.player2 = players[2];
-        multiPlayerDealer.player3 = players[3];
-        multiPlayerDealer.player4 = players[4];
-        multiPlayerDealer.BtnDealAgain = btnDealAgain;
-        multiPlayerDealer.SelectingRungPanel = selectingRungPanel;
-        multiPlayerDealer.TextRungSelector = textRungSelector;
-
-        cardPlay.WrongCardPanel = wrongCardPanel;
-        cardPlay.CutSplash = mainScreen;
+        cardPlay.WrongCardPanel = table.wrongCardPanel;
+        cardPlay.CutSplash = table.mainScreen;
         cardPlay.LoadingBar = ring.transform;
 
         GameObject gameManager = Build.Obj("GameManager");
         gameManager.AddComponent<AudioSource>();
         gameManager.AddComponent<MultiPlayerGameManager>().LoadingBar = ring.transform;
-        gameManager.AddComponent<WrongCardPanelScript>().WrongCardPanel = wrongCardPanel;
+        gameManager.AddComponent<WrongCardPanelScript>().WrongCardPanel = table.wrongCardPanel;
         Build.Obj("MultiPlayerGameManager").AddComponent<AudioSource>();
 
         GameObject sfsController = Build.Obj("SFSController");
         sfsController.AddComponent<SFSGameController>();
-        sfsController.AddComponent<MultiplayerOpponentCardPlay>().CutSplash = mainScreen;
-        sfsController.AddComponent<MultiplayerTimeUpCardPlay>().CutSplash = mainScreen;
+        sfsController.AddComponent<MultiplayerOpponentCardPlay>().CutSplash = table.mainScreen;
+        sfsController.AddComponent<MultiplayerTimeUpCardPlay>().CutSplash = table.mainScreen;
 
-        WinningPanel(canvas, waitPanel);
+        WinningPanel(table.canvas, table.waitPanel);
     }
 
     static void WinningPanel(GameObject canvas, GameObject waitPanel)

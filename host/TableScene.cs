@@ -33,71 +33,72 @@ public static class TableScene
         return stack;
     }
 
-    public static void Offline()
+    /// <summary>The objects that the offline and the online tables both carry.</summary>
+    public class Table
     {
-        GameObject card = CardTemplate();
-        CardPlay cardPlay = card.AddComponent<CardPlay>();
+        public GameObject mainScreen, deckImage, trickViewer, canvas, waitPanel, wrongCardPanel, cutImage;
+        public GameObject selectingRungPanel, textRungSelector, btnDealAgain;
+        public CardStack dealer;
+        public CardStack[] players = new CardStack[5];
+        public readonly float[] seatX = { -800, 1000, 0, -1000 };
+        public readonly float[] seatY = { -400, 150, 400, 150 };
+    }
 
+    public static Table Common(GameObject card)
+    {
+        Table table = new Table();
         Build.Sprite("Table with Logo", "Table with Logo", 0, 0).AddComponent<AudioSource>();
-        GameObject mainScreen = Build.Obj("main screen_style_new");
-        mainScreen.AddComponent<AudioSource>();
+        table.mainScreen = Build.Obj("main screen_style_new");
+        table.mainScreen.AddComponent<AudioSource>();
         Build.Obj("Rung").AddComponent<AudioSource>();
         Build.Sprite("CurrentRung", null, 900, 420);
 
-        CardStack dealer = Stack("CardDealer", card, 0, 0, 0, Vector3.zero);
-        dealer.isGameDeck = true;
-        dealer.gameObject.AddComponent<AudioSource>();
-        GameObject deckImage = Build.Tappable("DeckImage", "DeckImage", 0, 0);
-        deckImage.AddComponent<DealRemainingCards>();
+        table.dealer = Stack("CardDealer", card, 0, 0, 0, Vector3.zero);
+        table.dealer.gameObject.AddComponent<AudioSource>();
+        table.deckImage = Build.Tappable("DeckImage", "DeckImage", 0, 0);
 
-        CardStack player1 = Stack("Player1", card, -692, -630, 1, new Vector3(145, 0, 0));
-        CardStack player2 = Stack("Player2", card, 1050, 0, 2, Vector3.zero);
-        CardStack player3 = Stack("Player3", card, 0, 530, 3, Vector3.zero);
-        CardStack player4 = Stack("Player4", card, -1050, 0, 4, Vector3.zero);
+        table.players[1] = Stack("Player1", card, -692, -630, 1, new Vector3(145, 0, 0));
+        table.players[2] = Stack("Player2", card, 1050, 0, 2, Vector3.zero);
+        table.players[3] = Stack("Player3", card, 0, 530, 3, Vector3.zero);
+        table.players[4] = Stack("Player4", card, -1050, 0, 4, Vector3.zero);
         Stack("TrickCollection", card, 0, 0, 0, Vector3.zero);
-        GameObject trickViewer = Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0)).gameObject;
-        trickViewer.AddComponent<BoxCollider2D>();
-        ViewCurrentTrick viewCurrentTrick = trickViewer.AddComponent<ViewCurrentTrick>();
-        viewCurrentTrick.CurrentCardViewer = trickViewer;
+        table.trickViewer = Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0)).gameObject;
+        table.trickViewer.AddComponent<BoxCollider2D>();
+        table.trickViewer.AddComponent<ViewCurrentTrick>().CurrentCardViewer = table.trickViewer;
 
         for (int i = 1; i <= 9; i++)
             Build.Sprite("CardBack" + i, "CardBack", 0, 0);
-
-        float[] seatX = { -800, 1000, 0, -1000 };
-        float[] seatY = { -400, 150, 400, 150 };
         for (int i = 1; i <= 4; i++)
         {
-            Build.Sprite("crown" + i, "crown", seatX[i - 1], seatY[i - 1] + 60, null, false);
-            Build.Sprite("user_glow_" + i, "user_glow", seatX[i - 1], seatY[i - 1], null, false);
-            Build.Sprite("AvatarPlayer" + i, i == 1 ? "AvatarPlayer1" : null, seatX[i - 1], seatY[i - 1]);
-            Build.TextMesh("UserNamePlayer" + i, i == 1 ? "You" : "", seatX[i - 1], seatY[i - 1] - 60);
-            Build.TextMesh("TrickPlayer" + i, "Tricks : 0", seatX[i - 1], seatY[i - 1] - 100);
+            Build.Sprite("crown" + i, "crown", table.seatX[i - 1], table.seatY[i - 1] + 60, null, false);
+            Build.Sprite("user_glow_" + i, "user_glow", table.seatX[i - 1], table.seatY[i - 1], null, false);
+            Build.TextMesh("TrickPlayer" + i, "Tricks : 0", table.seatX[i - 1], table.seatY[i - 1] - 100);
         }
         Build.TextMesh("ScoreTeam1", "00", -900, 500);
         Build.TextMesh("ScoreTeam2", "00", 900, 500);
 
-        GameObject canvas = Build.Obj("Canvas");
-        GameObject waitPanel = Build.Inactive(Build.Image("WaitPanel", "WaitPanel", canvas));
-        Build.Text("WaitText", "Please Wait . . .", waitPanel);
-        GameObject wrongCardPanel = Build.Inactive(Build.Image("WrongCardPanel", "WrongCardPanel", canvas));
-        Build.Text("WrongCardText", "Please play a card of the suit led", wrongCardPanel);
-        GameObject cutImage = Build.Inactive(Build.Image("CutSplash", "CutSplash", canvas));
-        cutImage.AddComponent<AudioSource>();
-        GameObject selectingRungPanel = Build.Inactive(Build.Image("SelectingRungPanel", "SelectingRungPanel", canvas));
-        GameObject textRungSelector = Build.Text("TextRungSelector", "", selectingRungPanel);
+        table.canvas = Build.Obj("Canvas");
+        table.waitPanel = Build.Inactive(Build.Image("WaitPanel", "WaitPanel", table.canvas));
+        Build.Text("WaitText", "Please Wait . . .", table.waitPanel);
+        table.wrongCardPanel = Build.Inactive(Build.Image("WrongCardPanel", "WrongCardPanel", table.canvas));
+        Build.Text("WrongCardText", "Please play a card of the suit led", table.wrongCardPanel);
+        table.cutImage = Build.Inactive(Build.Image("CutSplash", "CutSplash", table.canvas));
+        table.cutImage.AddComponent<AudioSource>();
+        table.selectingRungPanel = Build.Inactive(Build.Image("SelectingRungPanel", "SelectingRungPanel", table.canvas));
+        table.textRungSelector = Build.Text("TextRungSelector", "", table.selectingRungPanel);
 
         // The trump dialogue: its buttons first run SelectRung.RungSelected, as wired in the scene.
-        GameObject modalObject = Build.Obj("ModalPanel", canvas);
+        GameObject modalObject = Build.Obj("ModalPanel", table.canvas);
         ModalPanel modalPanel = modalObject.AddComponent<ModalPanel>();
         GameObject panelBackGround = Build.Inactive(Build.Image("PanelBackGround", "PanelBackGround", modalObject));
         SelectRung selectRung = panelBackGround.AddComponent<SelectRung>();
-        selectRung.WaitPanel = waitPanel;
+        selectRung.WaitPanel = table.waitPanel;
         modalPanel.modalPanelObject = panelBackGround;
         modalPanel.clubButton = Build.Button("Clubs", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
         modalPanel.spadeButton = Build.Button("Spades", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
         modalPanel.diamondButton = Build.Button("Diamonds", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
         modalPanel.heartButton = Build.Button("Hearts", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        GameObject btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", canvas, selectRung.DealAgain));
+        table.btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", table.canvas, selectRung.DealAgain));
 
         GameObject manager = Build.Obj("Manager");
         TestModalPanel testModalPanel = manager.AddComponent<TestModalPanel>();
@@ -105,33 +106,49 @@ public static class TableScene
         testModalPanel.spade = new Sprite("Spades");
         testModalPanel.diamond = new Sprite("Diamonds");
         testModalPanel.heart = new Sprite("Hearts");
-        manager.AddComponent<ToggleInputUnderNeathDialogue>().gameObjectList = new GameObject[] { deckImage, trickViewer };
+        manager.AddComponent<ToggleInputUnderNeathDialogue>().gameObjectList = new GameObject[] { table.deckImage, table.trickViewer };
 
-        CutSplash cutSplash = mainScreen.AddComponent<CutSplash>();
-        cutSplash.CutImage = cutImage;
-        DebugDealer debugDealer = mainScreen.AddComponent<DebugDealer>();
-        debugDealer.dealer = dealer;
-        debugDealer.player1 = player1;
-        debugDealer.player2 = player2;
-        debugDealer.player3 = player3;
-        debugDealer.player4 = player4;
-        debugDealer.BtnDealAgain = btnDealAgain;
-        debugDealer.SelectingRungPanel = selectingRungPanel;
-        debugDealer.TextRungSelector = textRungSelector;
+        table.mainScreen.AddComponent<CutSplash>().CutImage = table.cutImage;
+        return table;
+    }
 
-        cardPlay.WrongCardPanel = wrongCardPanel;
-        cardPlay.CutSplash = mainScreen;
+    public static void Offline()
+    {
+        GameObject card = CardTemplate();
+        CardPlay cardPlay = card.AddComponent<CardPlay>();
+        Table table = Common(card);
+        table.dealer.isGameDeck = true;
+        table.deckImage.AddComponent<DealRemainingCards>();
+
+        for (int i = 1; i <= 4; i++)
+        {
+            Build.Sprite("AvatarPlayer" + i, i == 1 ? "AvatarPlayer1" : null, table.seatX[i - 1], table.seatY[i - 1]);
+            Build.TextMesh("UserNamePlayer" + i, i == 1 ? "You" : "", table.seatX[i - 1], table.seatY[i - 1] - 60);
+        }
+
+        DebugDealer debugDealer = table.mainScreen.AddComponent<DebugDealer>();
+        debugDealer.dealer = table.dealer;
+        debugDealer.player1 = table.players[1];
+        debugDealer.player2 = table.players[2];
+        debugDealer.player3 = table.players[3];
+        debugDealer.player4 = table.players[4];
+        debugDealer.BtnDealAgain = table.btnDealAgain;
+        debugDealer.SelectingRungPanel = table.selectingRungPanel;
+        debugDealer.TextRungSelector = table.textRungSelector;
+
+        cardPlay.WrongCardPanel = table.wrongCardPanel;
+        cardPlay.CutSplash = table.mainScreen;
 
         GameObject gameManager = Build.Obj("GameManager");
         gameManager.AddComponent<AudioSource>();
         gameManager.AddComponent<GameManager>();
-        gameManager.AddComponent<GameLogic>().CutSplash = mainScreen;
-        gameManager.AddComponent<WrongCardPanelScript>().WrongCardPanel = wrongCardPanel;
+        gameManager.AddComponent<GameLogic>().CutSplash = table.mainScreen;
+        gameManager.AddComponent<WrongCardPanelScript>().WrongCardPanel = table.wrongCardPanel;
         SetOpponentCharacter opponents = gameManager.AddComponent<SetOpponentCharacter>();
         opponents.sprites = Build.Sprites(OpponentNames);
         opponents.names = OpponentNames;
 
-        WinningPanel(canvas, waitPanel);
+        WinningPanel(table.canvas, table.waitPanel);
         TableMenus.Add();
     }
 
