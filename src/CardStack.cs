@@ -30,7 +30,7 @@ public class CardStack : MonoBehaviour
 		}
 	}
 
-	public void CreateDeck()
+	void CreateDeck()
 	{
 		cards.Clear();
 		for (int i = 0; i < 52; i++)

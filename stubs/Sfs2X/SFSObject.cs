@@ -8,36 +8,26 @@ namespace Sfs2X.Entities.Data
 {
     public interface ISFSObject
     {
-        bool ContainsKey(string key);
         void PutInt(string key, int value);
-        void PutBool(string key, bool value);
         void PutUtfString(string key, string value);
-        void PutIntArray(string key, int[] value);
-        void PutUtfStringArray(string key, string[] value);
         int GetInt(string key);
-        bool GetBool(string key);
         string GetUtfString(string key);
         int[] GetIntArray(string key);
         string[] GetUtfStringArray(string key);
     }
 
-    /// <summary>On the wire it is a plain JSON object: ints, bools, strings and arrays of them.</summary>
+    /// <summary>On the wire it is a plain JSON object: ints, strings and arrays of them.</summary>
     public class SFSObject : ISFSObject
     {
         private readonly Dictionary<string, JsonNode> data = new Dictionary<string, JsonNode>();
 
         public static SFSObject NewInstance() { return new SFSObject(); }
 
-        public bool ContainsKey(string key) { return data.ContainsKey(key); }
         public void PutInt(string key, int value) { data[key] = JsonValue.Create(value); }
-        public void PutBool(string key, bool value) { data[key] = JsonValue.Create(value); }
         public void PutUtfString(string key, string value) { data[key] = value == null ? null : JsonValue.Create(value); }
-        public void PutIntArray(string key, int[] value) { data[key] = new JsonArray(value.Select(v => (JsonNode)JsonValue.Create(v)).ToArray()); }
-        public void PutUtfStringArray(string key, string[] value) { data[key] = new JsonArray(value.Select(v => (JsonNode)JsonValue.Create(v)).ToArray()); }
 
-        // A missing key gives the type's default (0, false, null), as the real library does.
+        // A missing key gives the type's default (0, null), as the real library does.
         public int GetInt(string key) { return data.TryGetValue(key, out var n) && n != null ? n.GetValue<int>() : 0; }
-        public bool GetBool(string key) { return data.TryGetValue(key, out var n) && n != null && n.GetValue<bool>(); }
         public string GetUtfString(string key) { return data.TryGetValue(key, out var n) && n != null ? n.GetValue<string>() : null; }
         public int[] GetIntArray(string key) { return data.TryGetValue(key, out var n) && n != null ? n.AsArray().Select(x => x.GetValue<int>()).ToArray() : null; }
         public string[] GetUtfStringArray(string key) { return data.TryGetValue(key, out var n) && n != null ? n.AsArray().Select(x => x.GetValue<string>()).ToArray() : null; }

@@ -45,7 +45,6 @@ namespace Sfs2X
 
         public void RemoveAllEventListeners() { listeners.Clear(); }
 
-        public void Connect(ConfigData cfg) { Connect(cfg.Host, cfg.Port); }
 
         /// <summary>Connects in the background; CONNECTION tells how it went.</summary>
         public void Connect(string host, int port)

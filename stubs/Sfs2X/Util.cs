@@ -1,12 +1,8 @@
-// Stand-in for the game server's client library (SmartFoxServer 2X C# API): connection settings.
+// Stand-in for the game server's client library (SmartFoxServer 2X C# API): the namespaces that the scripts import and do not use.
 namespace Sfs2X.Util
 {
-    public class ConfigData
-    {
-        public string Host = "127.0.0.1";
-        public int Port = 9933;
-        public string Zone = "";
-    }
+    // The scripts import this namespace and use nothing from it.
+    internal static class UtilNamespaceHolder { }
 }
 
 namespace Sfs2X.Routing

@@ -62,7 +62,7 @@ namespace UnityEngine
     /// localPosition is the position less the parent's position (rotation and scale of parents are
     /// not applied). Moving a parent moves its children with it.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -92,24 +92,6 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? worldPosition : worldPosition - parentTransform.worldPosition; }
             set { position = parentTransform == null ? value : parentTransform.worldPosition + value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return rotation; }
-            set { rotation = value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Transform parent
@@ -173,23 +155,6 @@ namespace UnityEngine
             parentTransform.children.Remove(this);
             parentTransform.children.Add(this);
         }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(0, this);
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
     }
 
     /// <summary>A component that can be enabled and disabled.</summary>
@@ -211,11 +176,6 @@ namespace UnityEngine
                 if (value) Engine.Wake(this);
                 else Engine.Sleep(this, false);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledValue && owner.activeInHierarchy; }
         }
     }
 }

@@ -70,56 +70,29 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class AudioClip : Object
-    {
-        /// <summary>Seconds of sound; 0 means the sound counts as playing only in the frame it was started.</summary>
-        public float length;
-    }
-
-    /// <summary>Plays nothing; isPlaying is true from Play until the end of that frame, or for the clip's length, or while looping.</summary>
+    /// <summary>Plays nothing; isPlaying is true from Play until the end of that frame.</summary>
     public class AudioSource : Behaviour
     {
         bool playing;
         int playFrame;
-        float endTime;
-
-        public AudioClip clip;
-        public bool mute;
-        public bool loop;
-        public float volume = 1f;
 
         public bool isPlaying
         {
-            get { return playing && (loop || Engine.Frames <= playFrame || Time.unscaledTime < endTime); }
+            get { return playing && Engine.Frames <= playFrame; }
         }
 
         public void Play()
         {
             playing = true;
             playFrame = Engine.Frames;
-            endTime = Time.unscaledTime + (clip == null ? 0f : clip.length);
-        }
-
-        public void Stop()
-        {
-            playing = false;
-        }
-
-        public void PlayOneShot(AudioClip oneShot)
-        {
         }
     }
 
-    /// <summary>Animates nothing; remembers the last state played and the last trigger and bools set.</summary>
+    /// <summary>Animates nothing; remembers the last state played.</summary>
     public class Animator : Behaviour
     {
-        [EngineState] System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
-
         /// <summary>The state last passed to Play (stand-in only).</summary>
         public string playedState { get; private set; }
-
-        /// <summary>The trigger last set (stand-in only).</summary>
-        public string lastTrigger { get; private set; }
 
         public void Play(string stateName)
         {
@@ -130,21 +103,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(playedState);
-        }
-
-        public void SetTrigger(string triggerName)
-        {
-            lastTrigger = triggerName;
-        }
-
-        public void SetBool(string boolName, bool value)
-        {
-            bools[boolName] = value;
-        }
-
-        public bool GetBool(string boolName)
-        {
-            return bools.TryGetValue(boolName, out bool value) && value;
         }
     }
 

@@ -53,11 +53,6 @@ namespace UnityEngine
             scenes.Clear();
         }
 
-        public static int SceneCount
-        {
-            get { return scenes.Count; }
-        }
-
         /// <summary>The build index of a scene name, or -1.</summary>
         public static int SceneIndex(string name)
         {
@@ -114,8 +109,6 @@ namespace UnityEngine
         {
             Frames++;
             Time.frameCount = Frames;
-            Time.unscaledDeltaTime = FrameStep;
-            Time.unscaledTime += FrameStep;
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.exactTime += (double)FrameStep * Time.timeScale;
             Input.keysUp.Clear();
@@ -255,18 +248,6 @@ namespace UnityEngine
             foreach (GameObject go in objects)
                 if (go.name == name) return go;
             return null;
-        }
-
-        /// <summary>Every live object with that name, active or not, in creation order.</summary>
-        public static GameObject[] FindAll(string name)
-        {
-            return objects.FindAll(go => go.name == name).ToArray();
-        }
-
-        /// <summary>Every live object, in creation order.</summary>
-        public static GameObject[] AllObjects()
-        {
-            return objects.ToArray();
         }
 
         // ---- quit and reset ----

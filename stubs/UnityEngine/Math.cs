@@ -102,19 +102,9 @@ namespace UnityEngine
             get { return new Quaternion(Vector3.zero); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return angles; }
-        }
-
         public static Quaternion Euler(float x, float y, float z)
         {
             return new Quaternion(new Vector3(x, y, z));
-        }
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return new Quaternion(euler);
         }
 
         /// <summary>Turns from a towards b by the fraction t (clamped to 0..1), the shortest way round.</summary>
@@ -162,11 +152,9 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
@@ -197,11 +185,6 @@ namespace UnityEngine
         public static float Clamp01(float value)
         {
             return value < 0 ? 0 : value > 1 ? 1 : value;
-        }
-
-        public static float Clamp(float value, float min, float max)
-        {
-            return value < min ? min : value > max ? max : value;
         }
 
         /// <summary>The shortest signed turn in degrees from current to target.</summary>

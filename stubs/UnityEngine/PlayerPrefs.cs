@@ -15,7 +15,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -57,7 +56,6 @@ namespace UnityEngine
         static void Remove(string key)
         {
             Data.ints.Remove(key);
-            Data.floats.Remove(key);
             Data.strings.Remove(key);
         }
 
@@ -70,18 +68,6 @@ namespace UnityEngine
         {
             Remove(key);
             Data.ints[key] = value;
-            Save();
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Data.floats.TryGetValue(key, out float value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.floats[key] = value;
             Save();
         }
 
@@ -99,19 +85,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
+            return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
         }
     }
 }

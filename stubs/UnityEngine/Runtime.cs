@@ -15,8 +15,6 @@ namespace UnityEngine
         }
 
         public static float deltaTime { get; internal set; } = 1f / 30f;
-        public static float unscaledDeltaTime { get; internal set; } = 1f / 30f;
-        public static float unscaledTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
 
@@ -24,8 +22,6 @@ namespace UnityEngine
         {
             exactTime = 0;
             deltaTime = Engine.FrameStep;
-            unscaledDeltaTime = Engine.FrameStep;
-            unscaledTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }
@@ -44,17 +40,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : generator.Next(min, max);
-        }
-
-        /// <summary>A float from min to max, both included.</summary>
-        public static float Range(float min, float max)
-        {
-            return min + (float)generator.NextDouble() * (max - min);
-        }
-
-        public static float value
-        {
-            get { return (float)generator.NextDouble(); }
         }
     }
 
@@ -80,11 +65,6 @@ namespace UnityEngine
         public static void Quit()
         {
             Engine.QuitRequested = true;
-        }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL: " + url);
         }
     }
 
@@ -162,11 +142,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return layerName == "" ? -1 : Array.IndexOf(names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names.Length ? names[layer] : "";
         }
     }
 }
