@@ -46,19 +46,7 @@ public class MenuTests
         Play.Wait(8);
         Play.Tap("Hearts");
         Play.Wait(8);
-        for (int step = 0; step < 600 && !GameManager.GameFinished; step++)
-        {
-            if (GameManager.playerTurn == 1 && GameManager.inputBool && !GameManager.isCollectingTrick && GameLogic.AllowCardPlay
-                && Play.Get<CardStackView>("CurrentTrickViewer").cardObjectList.Count < 4)
-            {
-                GameObject[] hand = Play.Get<CardStackView>("Player1").cardObjectList.Where(c => c != null).ToArray();
-                GameObject[] led = hand.Where(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung).ToArray();
-                string card = (led.Length > 0 ? led[0] : hand[0]).name;
-                Engine.Tap(card);
-                Engine.Tap(card);
-            }
-            Play.Wait(0.25f);
-        }
+        Play.PlayUntil(() => false);
         Play.Wait(3);
     }
 

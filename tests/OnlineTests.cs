@@ -339,6 +339,8 @@ public class OnlineTests : IDisposable
         Table5(clientSeat: 1, seed: 0);
         Assert.True(Until(() => Play.Find("BtnDealAgain") != null && Play.Find("PanelBackGround") != null));
         Play.Tap("BtnDealAgain");
+        // The new deal closes the suit panel; it opens again once the new first round is dealt.
+        Assert.True(Until(() => Play.Find("PanelBackGround") == null));
         Assert.True(Until(() => bots[0].Deals.Count == 2 && Play.Find("PanelBackGround") != null));
         Assert.Equal(bots[0].Deals[1].Take(5), MyCards());
         Assert.Equal(32, Play.Get<CardStackView>("CardDealer").cardObjectList.Count);

@@ -1,6 +1,7 @@
 // Test helper: starts a scene of host/ on a fresh engine with its own prefs file and seed.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -71,5 +72,35 @@ public static class Play
     public static T Get<T>(string name) where T : Component
     {
         return Engine.FindAny(name).GetComponent<T>();
+    }
+
+    public static GameObject[] MyCards()
+    {
+        return Get<CardStackView>("Player1").cardObjectList.Where(card => card != null).ToArray();
+    }
+
+    static bool MyTurn()
+    {
+        return GameManager.playerTurn == 1 && GameManager.inputBool && !GameManager.isCollectingTrick
+            && Get<CardStackView>("CurrentTrickViewer").cardObjectList.Count < 4 && GameLogic.AllowCardPlay;
+    }
+
+    /// <summary>Plays seat 1 a card of the led suit when there is one, two taps each, until stop is true on its turn or the hand ends.</summary>
+    public static bool PlayUntil(Func<bool> stop)
+    {
+        for (int step = 0; step < 600 && !GameManager.GameFinished; step++)
+        {
+            if (MyTurn())
+            {
+                if (stop())
+                    return true;
+                GameObject[] led = MyCards().Where(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung).ToArray();
+                GameObject card = led.Length > 0 ? led[0] : MyCards()[0];
+                Tap(card.name);
+                Tap(card.name);
+            }
+            Wait(0.25f);
+        }
+        return false;
     }
 }

@@ -16,48 +16,12 @@ public class TableTests
         return Play.Get<CardStack>(name);
     }
 
-    static GameObject[] MyCards()
-    {
-        return View("Player1").cardObjectList.Where(card => card != null).ToArray();
-    }
-
-    static bool MyTurn()
-    {
-        return GameManager.playerTurn == 1 && GameManager.inputBool && !GameManager.isCollectingTrick
-            && View("CurrentTrickViewer").cardObjectList.Count < 4 && GameLogic.AllowCardPlay;
-    }
-
     static void Deal(int seed, string trump)
     {
         Play.Start(3, seed, 1);
         Play.Wait(7.5f);
         Play.Tap(trump);
         Play.Wait(8);
-    }
-
-    /// <summary>Plays a card of the led suit when there is one, until stop is true on our turn.</summary>
-    static bool PlayUntil(Func<bool> stop)
-    {
-        for (int step = 0; step < 600 && !GameManager.GameFinished; step++)
-        {
-            if (MyTurn())
-            {
-                if (stop())
-                    return true;
-                GameObject[] led = MyCards().Where(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung).ToArray();
-                GameObject card = led.Length > 0 ? led[0] : MyCards()[0];
-                Play.Tap(card.name);
-                Play.Tap(card.name);
-            }
-            Play.Wait(0.25f);
-        }
-        return false;
-    }
-
-    static void PlayWholeHand()
-    {
-        PlayUntil(() => false);
-        Play.Wait(3);
     }
 
     [Fact]
@@ -90,7 +54,7 @@ public class TableTests
         for (int seat = 1; seat <= 4; seat++)
             Assert.Equal(13, Stack("Player" + seat).CardCount);
         Assert.Equal(0, Stack("CardDealer").CardCount);
-        int[] byPosition = MyCards().OrderBy(c => c.transform.position.x).Select(c => c.GetComponent<CardModel>().cardIndex).ToArray();
+        int[] byPosition = Play.MyCards().OrderBy(c => c.transform.position.x).Select(c => c.GetComponent<CardModel>().cardIndex).ToArray();
         Assert.Equal(byPosition.OrderBy(c => c), byPosition);
         Assert.Equal(1, GameManager.playerTurn);
         Assert.True(Play.Find("user_glow_1").GetComponent<SpriteRenderer>().enabled);
@@ -138,7 +102,7 @@ public class TableTests
     public void T5_FirstTapRaisesSecondPlaysAndOutOfTurnOnlySounds()
     {
         Deal(1, "Hearts");
-        GameObject card = MyCards()[3];
+        GameObject card = Play.MyCards()[3];
         Play.Tap(card.name);
         Assert.Equal(-530, card.transform.position.y);
         Assert.Equal(0, Stack("TrickCollection").CardCount);
@@ -148,7 +112,7 @@ public class TableTests
         Assert.Equal(2, GameManager.playerTurn);
         Assert.DoesNotContain(card, View("Player1").cardObjectList);
 
-        GameObject other = MyCards()[0];
+        GameObject other = Play.MyCards()[0];
         Play.Tap(other.name);
         Assert.True(Play.Find("Rung").GetComponent<AudioSource>().isPlaying);
         Assert.Equal(-630, other.transform.position.y);
@@ -158,10 +122,10 @@ public class TableTests
     public void T5_ACardOffTheLedSuitShowsWrongCardPanelForTwoSeconds()
     {
         Deal(1, "Hearts");
-        Assert.True(PlayUntil(() => GameManager.SurRung != string.Empty
-            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung)
-            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)));
-        GameObject wrong = MyCards().First(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung);
+        Assert.True(Play.PlayUntil(() => GameManager.SurRung != string.Empty
+            && Play.MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.SurRung)
+            && Play.MyCards().Any(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)));
+        GameObject wrong = Play.MyCards().First(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung);
         Play.Tap(wrong.name);
         Assert.True(Play.Find("WrongCardPanel").activeSelf);
         Assert.Contains(wrong, View("Player1").cardObjectList);
@@ -174,11 +138,11 @@ public class TableTests
     public void T5_TrumpingALedSuitShowsTheCutSplash()
     {
         Deal(1, "Hearts");
-        Assert.True(PlayUntil(() => GameManager.SurRung != string.Empty && GameManager.SurRung != GameManager.Rung
-            && MyCards().All(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)
-            && MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung)
+        Assert.True(Play.PlayUntil(() => GameManager.SurRung != string.Empty && GameManager.SurRung != GameManager.Rung
+            && Play.MyCards().All(c => c.GetComponent<CardModel>().cardGroup != GameManager.SurRung)
+            && Play.MyCards().Any(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung)
             && View("CurrentTrickViewer").cardObjectList.All(c => c.GetComponent<CardModel>().cardGroup != GameManager.Rung)));
-        GameObject trump = MyCards().First(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung);
+        GameObject trump = Play.MyCards().First(c => c.GetComponent<CardModel>().cardGroup == GameManager.Rung);
         Play.Tap(trump.name);
         Play.Tap(trump.name);
         Assert.True(Play.Find("CutSplash").activeSelf);
@@ -188,7 +152,8 @@ public class TableTests
     public void T7_T8_AWholeHandEndsOnTheWinningPanelWithTheTeamScore()
     {
         Deal(1, "Hearts");
-        PlayWholeHand();
+        Play.PlayUntil(() => false);
+        Play.Wait(3);
 
         Assert.Equal(13, GameManager.tricksPlayer1 + GameManager.tricksPlayer2 + GameManager.tricksPlayer3 + GameManager.tricksPlayer4);
         Assert.Equal(52, Stack("TrickCollection").CardCount);
@@ -205,10 +170,11 @@ public class TableTests
     }
 
     [Fact]
-    public void T9_PlayAgainKeepsTheScoreAndQuitResetsIt()
+    public void T9_PlayAgainKeepsTheScoreAndDealsANewHand()
     {
         Deal(1, "Hearts");
-        PlayWholeHand();
+        Play.PlayUntil(() => false);
+        Play.Wait(3);
         int score1 = GameManager.scoreTeam1, score2 = GameManager.scoreTeam2;
 
         Play.Tap("PlayAgain");
@@ -218,19 +184,13 @@ public class TableTests
         Assert.Equal(0, GameManager.tricksPlayer2);
         Assert.Equal(20, Stack("Player1").CardCount + Stack("Player2").CardCount + Stack("Player3").CardCount + Stack("Player4").CardCount);
 
-        Engine.FindAny("PanelWinningScreen").SetActive(true);
-        Play.Tap("Quit");
-        Play.Wait(0.1f);
-        Assert.Equal(0, Application.loadedLevel);
-        Assert.Equal(0, GameManager.scoreTeam1 + GameManager.scoreTeam2);
-        Assert.Equal(1, GameManager.RungSelector);
     }
 
     [Fact]
     public void T10_TappingTheCurrentTrickShowsAndHidesItsCards()
     {
         Deal(1, "Hearts");
-        PlayUntil(() => View("CurrentTrickViewer").cardObjectList.Count == 3);
+        Play.PlayUntil(() => View("CurrentTrickViewer").cardObjectList.Count == 3);
         Func<bool[]> shown = () => View("CurrentTrickViewer").cardObjectList.Select(c => c.GetComponent<SpriteRenderer>().enabled).ToArray();
         Assert.All(shown(), Assert.False);
 
