@@ -21,14 +21,14 @@ public static class TableScene
         return card;
     }
 
-    public static CardStack Stack(string name, GameObject cardPrefab, float x, float y, int playerNumber, Vector3 offset)
+    public static CardStack Stack(string name, GameObject cardPrefab, float x, float y, int playerNumber, Vector3 offset, bool faceUp = false)
     {
         GameObject obj = Build.Obj(name, null, x, y);
         CardStack stack = obj.AddComponent<CardStack>();
         CardStackView view = obj.AddComponent<CardStackView>();
         view.cardPrefab = cardPrefab;
         view.playerNumber = playerNumber;
-        view.faceUp = playerNumber == 1;
+        view.faceUp = faceUp || playerNumber == 1;
         view.cardOffset = offset;
         return stack;
     }
@@ -61,8 +61,8 @@ public static class TableScene
         table.players[2] = Stack("Player2", card, 1050, 0, 2, Vector3.zero);
         table.players[3] = Stack("Player3", card, 0, 530, 3, Vector3.zero);
         table.players[4] = Stack("Player4", card, -1050, 0, 4, Vector3.zero);
-        Stack("TrickCollection", card, 0, 0, 0, Vector3.zero);
-        table.trickViewer = Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0)).gameObject;
+        Stack("TrickCollection", card, 0, 0, 0, Vector3.zero, true);
+        table.trickViewer = Stack("CurrentTrickViewer", card, 700, 300, 0, new Vector3(60, 0, 0), true).gameObject;
         table.trickViewer.AddComponent<BoxCollider2D>();
         table.trickViewer.AddComponent<ViewCurrentTrick>().CurrentCardViewer = table.trickViewer;
 
@@ -98,7 +98,7 @@ public static class TableScene
         modalPanel.spadeButton = Build.Button("Spades", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
         modalPanel.diamondButton = Build.Button("Diamonds", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
         modalPanel.heartButton = Build.Button("Hearts", panelBackGround, selectRung.RungSelected).GetComponent<Button>();
-        table.btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", table.canvas, selectRung.DealAgain));
+        table.btnDealAgain = Build.Inactive(Build.Button("BtnDealAgain", panelBackGround, selectRung.DealAgain));
 
         GameObject manager = Build.Obj("Manager");
         TestModalPanel testModalPanel = manager.AddComponent<TestModalPanel>();

@@ -60,8 +60,7 @@ public class CardPlay: MonoBehaviour
 
 		// Destroy is deferred to the end of the frame, so this still runs after the calls above.
 		GameObject tempObject =  GameObject.Find("TrickCollection");
-		int tempNumber = tempObject.GetComponent<CardStackView>().cardObjectList.Count - 1;
-		tempObject.GetComponent<CardStackView>().cardObjectList.ToArray()[tempNumber].GetComponent<SpriteRenderer>().enabled = true;
+		tempObject.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardNumber).GetComponent<SpriteRenderer>().enabled = true;
 		if (player == "Player1") {
             yield return new WaitForSeconds (1);
 			GameLogic.AllowCardPlay = true;

@@ -72,8 +72,9 @@ public class CardStackView : MonoBehaviour
 
 		CardModel cardModel = cardCopy.GetComponent<CardModel>();
 		cardModel.SetCard(card);
-		// Only a face-up card is named after its face, so that a reader of names sees no hidden card.
-		cardCopy.name = faceUp ? cardModel.faces[card].name : name + "Card";
+		// Only a face-up card in a hand is named after its face: a reader of names sees no hidden
+		// card, and a tap by a card's name reaches the hand's card, not its copy on a pile.
+		cardCopy.name = faceUp && playerNumber != 0 ? cardModel.faces[card].name : name + "Card";
 		cardModel.playerNumber = deck.cardPlayers.ContainsKey(card) ? deck.cardPlayers[card] : playerNumber;
 		cardModel.cardNumber = cardObjectList.Count;
 		cardModel.ToggleFace(faceUp);

@@ -689,6 +689,8 @@ public class DebugDealer : MonoBehaviour
             for (int i = 0; i < GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.Count; i++)
             {
                 GameObject obj = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i];
+                // A card played before this pass has left a null slot.
+                if (obj == null) continue;
                 obj.transform.position = new Vector3(obj.transform.position.x, -630, obj.transform.position.z);
             }
             // The pointer and stack glow appear only in the scene at build index 4.

@@ -175,13 +175,12 @@ public class LobbyController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the server before an offline game.
+	/// Leaves the server before an offline game; the lost connection then empties the games list.
 	/// </summary>
 	public void reset()
 	{
 		if (sfs != null)
 		{
-			sfs.RemoveAllEventListeners();
 			sfs.Disconnect();
 		}
 		MultiPlayerGameManager.reInitialize();

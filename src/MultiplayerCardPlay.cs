@@ -45,9 +45,8 @@ public class MultiPlayerCardPlay : MonoBehaviour
         Destroy(gameObject.GetComponent<CardPlay>());
         Destroy(gameObject);
         GameObject tempObject = GameObject.Find("TrickCollection");
-        // Shows the newest entry of the trick pile now that the moving card has gone.
-        int tempNumber = tempObject.GetComponent<CardStackView>().cardObjectList.Count - 1;
-        tempObject.GetComponent<CardStackView>().cardObjectList[tempNumber].GetComponent<SpriteRenderer>().enabled = true;
+        // Shows this card's entry of the trick pile now that the moving card has gone.
+        tempObject.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardNumber).GetComponent<SpriteRenderer>().enabled = true;
 
         if (player == "Player1")
         {

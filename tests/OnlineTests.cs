@@ -248,10 +248,12 @@ public class OnlineTests : IDisposable
     public void O1_PlayNowLeavesTheServerAndNoServerIsOffline()
     {
         Menu();
-        PlayerPrefs.SetInt("FirstRun", 1);
+        bots[0].Sfs.Send(new CreateRoomRequest(new RoomSettings("Bot1's game") { IsGame = true }, true));
+        Assert.True(Until(() => Play.Find("Bot1's game") != null));
         Play.Tap("playNow");
-        Assert.True(Until(() => Application.loadedLevel == 3));
+        Assert.True(Until(() => PlayerPrefs.GetString("InternetStatus") == "Offline"));
         Assert.False(Client.IsConnected);
+        Assert.Null(Play.Find("Bot1's game"));
 
         server.Stop();
         Play.Start(0);

@@ -78,16 +78,22 @@ public class TableTests
         Assert.Equal(3, trick.cardPlayers[trick.cards[0]]);
     }
 
-    [Fact]
-    public void T4_WithoutATenTheDealAgainButtonRedeals()
+    /// <summary>The offline table whose first five cards, all to seat 1, are Clubs 2 to 6.</summary>
+    static CardStack StartWithoutATen()
     {
         Play.Start(3, seed: 1, rungSelector: 1);
-        // The first five cards dealt, all to seat 1, are Clubs 2 to 6.
         CardStack dealer = Stack("CardDealer");
         dealer.cards.RemoveAll(card => card < 5);
         dealer.cards.InsertRange(0, new[] { 0, 1, 2, 3, 4 });
         Play.Wait(7.5f);
         Assert.True(Play.Find("BtnDealAgain").activeSelf);
+        return dealer;
+    }
+
+    [Fact]
+    public void T4_WithoutATenTheDealAgainButtonRedeals()
+    {
+        CardStack dealer = StartWithoutATen();
 
         Play.Tap("BtnDealAgain");
         Play.Wait(0.1f);
@@ -96,6 +102,14 @@ public class TableTests
         Play.Wait(7.5f);
         Assert.Equal(5, Stack("Player1").CardCount);
         Assert.Contains(View("Player1").cardObjectList, card => card.GetComponent<CardModel>().cardRank >= 10);
+    }
+
+    [Fact]
+    public void T4_ChoosingASuitHidesTheDealAgainButton()
+    {
+        StartWithoutATen();
+        Play.Tap("Diamonds");
+        Assert.Null(Play.Find("BtnDealAgain"));
     }
 
     [Fact]
@@ -116,6 +130,12 @@ public class TableTests
         Play.Tap(other.name);
         Assert.True(Play.Find("Rung").GetComponent<AudioSource>().isPlaying);
         Assert.Equal(-630, other.transform.position.y);
+
+        // Landed, the card shows its face on the pile.
+        Play.Wait(3);
+        SpriteRenderer onPile = View("TrickCollection").cardObjectList.Single(c => c.GetComponent<CardModel>().cardIndex == card.GetComponent<CardModel>().cardIndex).GetComponent<SpriteRenderer>();
+        Assert.True(onPile.enabled);
+        Assert.Equal(card.name, onPile.sprite.name);
     }
 
     [Fact]
@@ -196,6 +216,7 @@ public class TableTests
 
         Play.Tap("CurrentTrickViewer");
         Assert.All(shown(), Assert.True);
+        Assert.All(View("CurrentTrickViewer").cardObjectList, c => Assert.Equal(c.GetComponent<CardModel>().faces[c.GetComponent<CardModel>().cardIndex].name, c.GetComponent<SpriteRenderer>().sprite.name));
         Play.Tap("CurrentTrickViewer");
         Assert.All(shown(), Assert.False);
     }

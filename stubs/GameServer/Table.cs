@@ -132,7 +132,8 @@ namespace GameServer
         private void AfterCard(List<Msg> o)
         {
             if (trick.Count < 4) { GiveTurn(o, trickSeats[trickSeats.Count - 1] % 4 + 1); return; }
-            int w = trickSeats[TrickWinner(trick, Trump)];
+            int best = TrickWinner(trick, Trump), w = trickSeats[best];
+            bool ace = RankOf(trick[best]) == 14;
             trick.Clear(); trickSeats.Clear();
             pileTricks++;
             if (played.Count == 52)
@@ -140,10 +141,10 @@ namespace GameServer
                 Collect(o, w);
                 EndHand(o);
             }
-            else if (w == previousWinner && played.Count > 8)
+            else if (w == previousWinner && played.Count > 8 && !ace)
             {
-                // Two tricks running from the third on: the pile goes to the winner; play resumes once
-                // every seat has confirmed the collection.
+                // Two tricks running from the third on, the last not won by an ace: the pile goes to the
+                // winner; play resumes once every seat has confirmed the collection.
                 Collect(o, w);
                 previousWinner = 0;
                 collector = w;
