@@ -40,7 +40,7 @@ public class CardPlay: MonoBehaviour
 		// until within 0.05 units.
 		while(Vector3.Distance( transform.position, targetPosition) >0.05f)
 		{
-			transform.localPosition= Vector3.Lerp( transform.position, targetPosition, 10f * Time.deltaTime);
+			transform.position= Vector3.Lerp( transform.position, targetPosition, 10f * Time.deltaTime);
 
 			Quaternion target = Quaternion.Euler(0,0,tiltAroundZ);
 			transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 5.0f);

@@ -19,8 +19,9 @@ public class CollectCoinButton : MonoBehaviour
     void Start()
     {
         Debug.Log("String Format " + PlayerPrefs.GetString("CoinCollectionTime", System.String.Empty));
-        // The stored value is a DateTime.ToBinary Int64 kept as a string in PlayerPrefs.
-        collectionTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("CoinCollectionTime", System.String.Empty)));
+        // The stored value is a DateTime.ToBinary Int64 kept as a string in PlayerPrefs; with none
+        // stored, 0 reads as the earliest time, so the coins are collectable.
+        collectionTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("CoinCollectionTime", "0")));
         // Becomes collectable exactly 60 minutes after the stored time; collected at 10:00 means
         // collectable from 11:00.
         if (DateTime.Now >= collectionTime.AddMinutes(60))
@@ -40,7 +41,7 @@ public class CollectCoinButton : MonoBehaviour
     void Update()
     {
         // Re-read every frame so a collection time written elsewhere takes effect immediately.
-        collectionTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("CoinCollectionTime", System.String.Empty)));
+        collectionTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("CoinCollectionTime", "0")));
         if (DateTime.Now >= collectionTime.AddMinutes(60))
         {
             CoinButton.GetComponent<Image>().sprite = coinCollect;

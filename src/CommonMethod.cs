@@ -148,7 +148,7 @@ public class CommonMethod : MonoBehaviour
             {
                 loadingMeter.gameObject.GetComponent<AudioSource>().Play();
             }
-            GameManager.isPlayerChangeable = true;
+            MultiPlayerGameManager.isPlayerChangeable = true;
 
         }
         else if (playerNumber == 2)
@@ -306,7 +306,7 @@ public class CommonMethod : MonoBehaviour
     {
         while (Vector3.Distance(cardObj.transform.position, targetPosition) > 0.05f)
         {
-            cardObj.transform.localPosition = Vector3.Lerp(cardObj.transform.position, targetPosition, 10 * Time.deltaTime);
+            cardObj.transform.position = Vector3.Lerp(cardObj.transform.position, targetPosition, 10 * Time.deltaTime);
             yield return null;
         }
 

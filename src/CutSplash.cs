@@ -28,7 +28,7 @@ public class CutSplash : MonoBehaviour
         {
             if (CutImage.activeSelf && (int)time != (int)Time.time)
             {
-                CutImage.GetComponent<Image>().fillAmount -= 1 / time * Time.deltaTime;
+                CutImage.GetComponent<Image>().fillAmount = (time - Time.time) / 2;
             }
             // Compares whole seconds only. For example, a cut at 5.7 gives a deadline of 7.7, and
             // the splash hides at 7.0, after 1.3 seconds.

@@ -755,9 +755,9 @@ public class DebugDealer : MonoBehaviour
 
     IEnumerator AnimateSortingCards(GameObject gameObj, Vector3 targetPosition)
     {
-        while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
+        while (Vector3.Distance(gameObj.transform.position, targetPosition) > 0.05f)
         {
-            gameObj.transform.localPosition = Vector3.Lerp(gameObj.transform.position, targetPosition, 2 * Time.deltaTime);
+            gameObj.transform.position = Vector3.Lerp(gameObj.transform.position, targetPosition, 2 * Time.deltaTime);
             yield return null;
         }
         yield return 0;
@@ -921,9 +921,9 @@ public class DebugDealer : MonoBehaviour
 
     IEnumerator AnimateSortCards(GameObject gameObj, Vector3 targetPosition)
     {
-        while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
+        while (Vector3.Distance(gameObj.transform.position, targetPosition) > 0.05f)
         {
-            gameObj.transform.localPosition = Vector3.Lerp(gameObj.transform.position, targetPosition, 10 * Time.deltaTime);
+            gameObj.transform.position = Vector3.Lerp(gameObj.transform.position, targetPosition, 10 * Time.deltaTime);
             yield return null;
         }
         yield return 0;
@@ -935,9 +935,9 @@ public class DebugDealer : MonoBehaviour
     /// </summary>
     IEnumerator AnimateCard(GameObject gameObj, Vector3 targetPosition, float tiltAroundZ)
     {
-        while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
+        while (Vector3.Distance(gameObj.transform.position, targetPosition) > 0.05f)
         {
-            gameObj.transform.localPosition = Vector3.Lerp(gameObj.transform.position, targetPosition, 5 * Time.deltaTime);
+            gameObj.transform.position = Vector3.Lerp(gameObj.transform.position, targetPosition, 5 * Time.deltaTime);
             Quaternion target = Quaternion.Euler(0, 0, tiltAroundZ);
             gameObj.transform.rotation = Quaternion.Slerp(gameObj.transform.rotation, target, Time.deltaTime * 50.0f);
             yield return null;
@@ -984,7 +984,7 @@ public class DebugDealer : MonoBehaviour
 
         while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
         {
-            transform.localPosition = Vector3.Lerp(transform.position, targetPosition, 10 * Time.deltaTime);
+            transform.position = Vector3.Lerp(transform.position, targetPosition, 10 * Time.deltaTime);
             Quaternion target = Quaternion.Euler(0, 0, tiltAroundZ);
             transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 5.0f);
             yield return null;

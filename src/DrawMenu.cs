@@ -9,10 +9,11 @@ public class DrawMenu : MonoBehaviour
 	private bool toggleMenu = false;
 	/// <summary>
 	/// Each click flips the menu between its shown and hidden positions, and a new slide starts at
-	/// once.
+	/// once in place of any slide still running.
 	/// </summary>
 	private void OnMouseDown()
 	{
+		StopAllCoroutines();
 		if (toggleMenu)
 		{
 			Vector3 thePosition = new Vector3(1535, menu.transform.position.y, transform.position.z);
@@ -35,7 +36,7 @@ public class DrawMenu : MonoBehaviour
 	{
 		while(Vector3.Distance(menu.transform.position, targetPosition) > .05f)
 		{
-			menu.transform.localPosition = Vector3.Lerp(menu.transform.position, targetPosition, 0.2f);
+			menu.transform.position = Vector3.Lerp(menu.transform.position, targetPosition, 0.2f);
 			yield return null;
 		}
 		yield return 0;

@@ -136,7 +136,7 @@ public class FBholder : MonoBehaviour
 	public void FBlogin()
 	{
 		List<string> perms = new List<string>();
-		perms.Add("public_profile, email, user_friends");
+		perms.AddRange(new string[] { "public_profile", "email", "user_friends" });
 		
 		FB.LogInWithReadPermissions(perms, AuthCallback);
 	}
@@ -191,7 +191,7 @@ public class FBholder : MonoBehaviour
 			}
 			else
 			{
-				FB.API("https://graph.facebook.com/"+AccessToken.CurrentAccessToken.UserId+"/picture?type=large&access_token="+AccessToken.CurrentAccessToken.ToString(), HttpMethod.GET, DealWithProfilePicture);
+				FB.API("https://graph.facebook.com/"+AccessToken.CurrentAccessToken.UserId+"/picture?type=large&access_token="+AccessToken.CurrentAccessToken.TokenString, HttpMethod.GET, DealWithProfilePicture);
 				FB.API("/me?fields=id,first_name,last_name,email", HttpMethod.GET, DealWithUserName);
 			}
 		}
@@ -208,14 +208,14 @@ public class FBholder : MonoBehaviour
 		if(result.Error != null)
 		{
 			Debug.Log ("problem loading profile picture");
-			FB.API("https://graph.facebook.com/"+AccessToken.CurrentAccessToken.UserId+"/picture?type=large&access_token="+AccessToken.CurrentAccessToken.ToString(), HttpMethod.GET, DealWithProfilePicture);
+			FB.API("https://graph.facebook.com/"+AccessToken.CurrentAccessToken.UserId+"/picture?type=large&access_token="+AccessToken.CurrentAccessToken.TokenString, HttpMethod.GET, DealWithProfilePicture);
 		}
 		else
 		{
 			SpriteRenderer pic = UIFBAvatar.GetComponent<SpriteRenderer>();
 			
-			// Uses the bottom-left 256×256 pixels with a bottom-left pivot, at 1 pixel per unit.
-			ApplicationManager.userProfilePicture = Sprite.Create(result.Texture, new Rect(0, 0, 256, 256), new Vector2(0, 0), 1f);
+			// Uses the whole picture with a bottom-left pivot, at 1 pixel per unit.
+			ApplicationManager.userProfilePicture = Sprite.Create(result.Texture, new Rect(0, 0, result.Texture.width, result.Texture.height), new Vector2(0, 0), 1f);
 
 			pic.sprite = ApplicationManager.userProfilePicture;
 		}

@@ -187,9 +187,9 @@ public class GameLogic : MonoBehaviour
     {
         // The step is scaled by frame time. At 60 fps, 10 × 1/60 moves about a sixth of the
         // remaining gap per frame. The object is deactivated when the loop ends.
-        while (Vector3.Distance(transform.position, targetPosition) > 25.05f)
+        while (Vector3.Distance(gameObj.transform.position, targetPosition) > 25.05f)
         {
-            gameObj.transform.localPosition = Vector3.Lerp(gameObj.transform.position, targetPosition, 10f * Time.deltaTime);
+            gameObj.transform.position = Vector3.Lerp(gameObj.transform.position, targetPosition, 10f * Time.deltaTime);
             var target = Quaternion.Euler(0, 0, tiltAroundZ);
             gameObj.transform.rotation = Quaternion.Slerp(gameObj.transform.rotation, target, Time.deltaTime * 50f);
 
@@ -593,11 +593,11 @@ public class GameLogic : MonoBehaviour
                 {
                     if (SelectedCardObject == null)
                     {
-                        // The first non-null card seeds the choice even when it is Rung. Later
-                        // Rung cards never replace it.
+                        // The first non-null card seeds the choice even when it is Rung. Any card
+                        // outside Rung replaces a Rung seed; later Rung cards never replace it.
                         SelectedCardObject = cardObject;
                     }
-                    else if (cardObject.GetComponent<CardModel>().cardGroup != GameManager.Rung && cardObject.GetComponent<CardModel>().cardRank < SelectedCardObject.GetComponent<CardModel>().cardRank)
+                    else if (cardObject.GetComponent<CardModel>().cardGroup != GameManager.Rung && (SelectedCardObject.GetComponent<CardModel>().cardGroup == GameManager.Rung || cardObject.GetComponent<CardModel>().cardRank < SelectedCardObject.GetComponent<CardModel>().cardRank))
                     {
                         SelectedCardObject = cardObject;
                     }

@@ -492,7 +492,7 @@ public class GameManager : MonoBehaviour {
 	IEnumerator MyCoroutine(Vector3 targetPosition, GameObject cardCopy) 
 	{
 		while (Vector3.Distance (cardCopy.transform.position, targetPosition) > 0.05f) {
-			cardCopy.transform.localPosition = Vector3.Lerp (cardCopy.transform.position, targetPosition, 5f * Time.deltaTime);
+			cardCopy.transform.position = Vector3.Lerp (cardCopy.transform.position, targetPosition, 5f * Time.deltaTime);
 			yield return null;
 		}
 		yield return 0;

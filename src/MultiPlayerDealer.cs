@@ -630,8 +630,8 @@ public class MultiPlayerDealer : MonoBehaviour
 	IEnumerator AnimateSortingCards(GameObject gameObj, Vector3 targetPosition){
 		// Each frame the card covers 2·deltaTime of the remaining distance, so it eases in as it
 		// nears the target.
-		while (Vector3.Distance (transform.position, targetPosition) > 0.05f) {
-			gameObj.transform.localPosition = Vector3.Lerp (gameObj.transform.position, targetPosition, 2f * Time.deltaTime);
+		while (Vector3.Distance (gameObj.transform.position, targetPosition) > 0.05f) {
+			gameObj.transform.position = Vector3.Lerp (gameObj.transform.position, targetPosition, 2f * Time.deltaTime);
 			yield return null;
 		}
 		yield return 0;
@@ -789,15 +789,15 @@ public class MultiPlayerDealer : MonoBehaviour
 
 
 	IEnumerator AnimateSortCards(GameObject gameObj, Vector3 targetPosition){
-		while (Vector3.Distance (transform.position, targetPosition) > 0.05f) {
-			gameObj.transform.localPosition = Vector3.Lerp (gameObj.transform.position, targetPosition, 10f * Time.deltaTime);
+		while (Vector3.Distance (gameObj.transform.position, targetPosition) > 0.05f) {
+			gameObj.transform.position = Vector3.Lerp (gameObj.transform.position, targetPosition, 10f * Time.deltaTime);
 			yield return null;
 		}
 		yield return 0;
 	}
 
 	IEnumerator AnimateCard(GameObject gameObj, Vector3 targetPosition, float tiltAroundZ){
-		while (Vector3.Distance (transform.localPosition, targetPosition) > 0.05f) {
+		while (Vector3.Distance (gameObj.transform.localPosition, targetPosition) > 0.05f) {
 			// At 60 fps the position moves about 8% of the way per frame. The rotation factor of
 			// 50·deltaTime is about 0.83, so the tilt settles within a few frames; Slerp clamps
 			// factors above 1.
@@ -849,7 +849,7 @@ public class MultiPlayerDealer : MonoBehaviour
 		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = temp;
 		while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
 		{
-			transform.localPosition = Vector3.Lerp(transform.position, targetPosition, 10f * Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position, targetPosition, 10f * Time.deltaTime);
 			// Tilt card around Z axis
 			Quaternion target1 = Quaternion.Euler(0, 0,tiltAroundZ);
 			// Rotate card

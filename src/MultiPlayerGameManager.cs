@@ -426,7 +426,7 @@ public class MultiPlayerGameManager : MonoBehaviour
     {
         while (Vector3.Distance(cardCopy.transform.position, targetPosition) > 0.05f)
         {
-            cardCopy.transform.localPosition = Vector3.Lerp(cardCopy.transform.position, targetPosition, 5 * Time.deltaTime);
+            cardCopy.transform.position = Vector3.Lerp(cardCopy.transform.position, targetPosition, 5 * Time.deltaTime);
             yield return null;
         }
 

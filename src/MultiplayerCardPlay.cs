@@ -33,7 +33,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
         while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
         {
             //moving towards
-            transform.localPosition = Vector3.Lerp(transform.position, targetPosition, 10f * Time.deltaTime);
+            transform.position = Vector3.Lerp(transform.position, targetPosition, 10f * Time.deltaTime);
             Quaternion target = Quaternion.Euler(0, 0, tiltAroundZ);
 
             transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 5.0f);

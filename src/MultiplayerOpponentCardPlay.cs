@@ -154,8 +154,8 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 
 	IEnumerator AnimateCard (GameObject gameObj, Vector3 targetPosition, float tiltAroundZ)
 	{
-		while (Vector3.Distance (transform.position, targetPosition) > 25.05f) {
-			gameObj.transform.localPosition = Vector3.Lerp (gameObj.transform.position, targetPosition, 10 * Time.deltaTime);
+		while (Vector3.Distance (gameObj.transform.position, targetPosition) > 25.05f) {
+			gameObj.transform.position = Vector3.Lerp (gameObj.transform.position, targetPosition, 10 * Time.deltaTime);
 			//tilt
 			Quaternion target = Quaternion.Euler (0, 0, tiltAroundZ);
 			gameObj.transform.rotation = Quaternion.Slerp (gameObj.transform.rotation, target, Time.deltaTime * 50.0f);

@@ -305,8 +305,8 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Chooses the lowest SurRung card if any; otherwise the lowest card outside Rung, although the
-	/// first non-null card is kept even if it is a Rung card.
+	/// Chooses the lowest SurRung card if any; otherwise the lowest card outside Rung, or the first
+	/// card when all are Rung.
 	/// </summary>
 	private void FindSmallestCard()
 	{
@@ -335,7 +335,7 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 					if (SelectedCardObject == null) {
 						SelectedCardObject = cardObject;
 					} else {
-						if (cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.Rung && cardObject.GetComponent<CardModel>().cardRank < SelectedCardObject.GetComponent<CardModel>().cardRank) {
+						if (cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.Rung && (SelectedCardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung || cardObject.GetComponent<CardModel>().cardRank < SelectedCardObject.GetComponent<CardModel>().cardRank)) {
 							SelectedCardObject = cardObject;
 						}
 					}

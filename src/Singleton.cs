@@ -27,8 +27,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		// The first instance survives scene loads; any later one destroys its whole GameObject.
-		if (_instance == null)
+		// The first instance survives scene loads, even when Instance found it before this Awake;
+		// any later one destroys its whole GameObject.
+		if (_instance == null || _instance == this)
 		{
 			_instance = this as T;
 			DontDestroyOnLoad (this.gameObject);

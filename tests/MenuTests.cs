@@ -182,6 +182,12 @@ public class MenuTests
         Play.Tap("MenuButton");
         Play.Wait(2);
         Assert.Equal(-344, Play.Find("SideMenu").transform.position.x, 0);
+        // A second tap during the slide out turns it back in.
+        Play.Tap("MenuButton");
+        Play.Wait(0.1f);
+        Play.Tap("MenuButton");
+        Play.Wait(2);
+        Assert.Equal(-344, Play.Find("SideMenu").transform.position.x, 0);
     }
 
     [Fact]

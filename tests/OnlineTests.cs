@@ -307,6 +307,25 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void O3_TimeUpVoidInTheLedSuitPlaysTheLowestCardOutsideTrump()
+    {
+        MultiPlayerGameManager.reInitialize();
+        Play.Start(5);
+        MultiPlayerGameManager.Rung = "Spades";
+        MultiPlayerGameManager.SurRung = "Clubs";
+        MultiPlayerGameManager.playerTurn = 1;
+        Func<string, int, int> card = (suit, rank) => Array.IndexOf(CardModel.groups, suit) * 13 + rank - 2;
+        Play.Get<CardStack>("CurrentTrickViewer").Push(card("Clubs", 3), 4);
+        Play.Get<CardStack>("TrickCollection").Push(card("Clubs", 3), Vector3.zero, 0);
+        foreach (int mine in new[] { card("Spades", 2), card("Hearts", 9), card("Hearts", 5) })
+            Play.Get<CardStack>("Player1").Push(mine);
+        Play.Wait(0.1f);
+
+        Play.Get<MultiplayerTimeUpCardPlay>("SFSController").PlayCard();
+        Assert.Equal(card("Hearts", 5), Play.Get<CardStack>("CurrentTrickViewer").cards.Last());
+    }
+
+    [Fact]
     public void O4_ServersTrickResultsShowFromOwnSeatAndEndInTheWinningScreen()
     {
         // Seed 2 has a collection before the last trick.

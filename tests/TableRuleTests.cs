@@ -47,6 +47,7 @@ public class TableRuleTests
 
     [Theory]
     [InlineData("first trick: lowest of the led suit", 0, new[] { "Clubs 3" }, new[] { "Clubs A", "Clubs 4", "Hearts 5" }, 0, "Clubs 4")]
+    [InlineData("first trick, void: lowest card outside trump", 0, new[] { "Clubs 3" }, new[] { "Spades 2", "Hearts 9", "Hearts 5" }, 0, "Hearts 5")]
     [InlineData("partner wins: lowest of the led suit", 4, new[] { "Clubs K", "Clubs 5" }, new[] { "Clubs A", "Clubs 3", "Hearts 5" }, 0, "Clubs 3")]
     [InlineData("partner wins, void: lowest card outside trump", 4, new[] { "Clubs K", "Clubs 5" }, new[] { "Spades 3", "Hearts 9", "Hearts 5" }, 0, "Hearts 5")]
     [InlineData("opponent's ace: lowest of the led suit", 4, new[] { "Clubs A" }, new[] { "Clubs K", "Clubs 3", "Hearts 5" }, 0, "Clubs 3")]

@@ -166,6 +166,8 @@ public class TableTests
         Play.Tap(trump.name);
         Play.Tap(trump.name);
         Assert.True(Play.Find("CutSplash").activeSelf);
+        Play.Wait(0.9f);
+        Assert.InRange(Play.Get<Image>("CutSplash").fillAmount, 0.1f, 0.7f);
     }
 
     [Fact]

@@ -46,11 +46,6 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken { get; internal set; }
         public string UserId { get; internal set; }
         public string TokenString { get; internal set; }
-
-        public override string ToString()
-        {
-            return TokenString;
-        }
     }
 
     public static class FB
