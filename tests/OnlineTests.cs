@@ -229,10 +229,10 @@ public class OnlineTests : IDisposable
         RoomSettings settings = new RoomSettings("Bot1's game");
         settings.IsGame = true;
         bots[0].Sfs.Send(new CreateRoomRequest(settings, true));
-        Assert.True(Until(() => Play.Find("Bot1's game") != null));
+        // The server lists a new game before its creator joins it, so the count follows.
+        Assert.True(Until(() => Play.Find("Bot1's game") != null && Play.Get<RoomListItem>("Bot1's game").RoomPlayers.text == "1"));
         RoomListItem item = Play.Get<RoomListItem>("Bot1's game");
         Assert.Equal("Bot1's game", item.RoomName.text);
-        Assert.Equal("1", item.RoomPlayers.text);
         Assert.Equal("Unlock", item.RoomStatus.sprite.name);
 
         Play.Tap("Bot1's game");
