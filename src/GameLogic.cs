@@ -13,11 +13,11 @@ public class GameLogic : MonoBehaviour
     public static bool AllowCardPlay = true;
 
     /// <summary>
-    /// Cards played so far by Player2. j and k count the same for Player3 and Player4.
+    /// Cards played so far by Player2, Player3 and Player4.
     /// </summary>
-    private int abcd;
-    private int j;
-    private int k;
+    private int player2CardCount;
+    private int player3CardCount;
+    private int player4CardCount;
     private string player;
     /// <summary>
     /// Copy of the counter taken before it is incremented, so a player's first card has index 0.
@@ -52,8 +52,8 @@ public class GameLogic : MonoBehaviour
         {
             AllowCardPlay = false;
             player = "Player2";
-            index = abcd;
-            abcd++;
+            index = player2CardCount;
+            player2CardCount++;
             StartCoroutine(WaitAndPlay());
         }
 
@@ -61,8 +61,8 @@ public class GameLogic : MonoBehaviour
         {
             AllowCardPlay = false;
             player = "Player3";
-            index = j;
-            j++;
+            index = player3CardCount;
+            player3CardCount++;
             StartCoroutine(WaitAndPlay());
         }
 
@@ -70,8 +70,8 @@ public class GameLogic : MonoBehaviour
         {
             AllowCardPlay = false;
             player = "Player4";
-            index = k;
-            k++;
+            index = player4CardCount;
+            player4CardCount++;
             StartCoroutine(WaitAndPlay());
         }
     }

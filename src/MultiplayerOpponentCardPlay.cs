@@ -17,15 +17,15 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 	int SeniorPlayer;
 
 	public GameObject CutSplash;
-	int abcd;//For 1st card(from right) of player made by combine Cardback1, Cardback2 and Cardback3 :)
+	int player2CardCount;// Counter of calls for player 2.
 	/// <summary>
-	/// Counter of calls for player 3, used like abcd.
+	/// Counter of calls for player 3, used like player2CardCount.
 	/// </summary>
-	int j;
+	int player3CardCount;
 	/// <summary>
-	/// Counter of calls for player 4, used like abcd.
+	/// Counter of calls for player 4, used like player2CardCount.
 	/// </summary>
-	int k;
+	int player4CardCount;
 	string player;
 	int index;
 
@@ -48,16 +48,16 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 		// Each opponent has its own counter, and the value before the increment is passed on. For
 		// example, player 2's eleventh call gives index 10 and hides CardBack3.
 		if (playerNumber == 2) {
-			index = abcd;
-			abcd++;
+			index = player2CardCount;
+			player2CardCount++;
 			CheckCardAnimation (index, playerNumber);
 		} else if (playerNumber == 3) {
-			index = j;
-			j++;
+			index = player3CardCount;
+			player3CardCount++;
 			CheckCardAnimation (index, playerNumber);
 		} else if (playerNumber == 4) {
-			index = k;
-			k++;
+			index = player4CardCount;
+			player4CardCount++;
 			CheckCardAnimation (index, playerNumber);
 		}
 
