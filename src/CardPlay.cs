@@ -9,7 +9,7 @@ using System.Collections;
 public class CardPlay: MonoBehaviour
 {
 	Vector3  rotationAxis;
-	SpriteRenderer spriteRendrer;
+	SpriteRenderer spriteRenderer;
 	Vector3 firstPressPos;
 	Vector2 currentSwipe;
 	Vector3 secondPressPos;

@@ -262,7 +262,7 @@ public class MultiPlayerGameManager : MonoBehaviour
     /// Collection driven from the server. The table cards are hidden and cleared before the pile is
     /// animated toward playerId.
     /// </summary>
-    public void sfsTrcikCollection(int playerId)
+    public void sfsTrickCollection(int playerId)
     {
         if (PlayerPrefs.GetInt("SoundEffects", 0) == 0)
         {

@@ -11,7 +11,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
 {
 
     private Vector3 rotationAxis;
-    private SpriteRenderer spriteRendrer;
+    private SpriteRenderer spriteRenderer;
 
     private Vector3 firstPressPos;
     private Vector2 currentSwipe;
@@ -79,8 +79,8 @@ public class MultiPlayerCardPlay : MonoBehaviour
     /// </summary>
     public void CheckSenior()
     {
-        GameObject CurrentTrictViewer = GameObject.Find("CurrentTrickViewer");
-        foreach (GameObject card in CurrentTrictViewer.GetComponent<CardStackView>().cardObjectList)
+        GameObject currentTrickViewer = GameObject.Find("CurrentTrickViewer");
+        foreach (GameObject card in currentTrickViewer.GetComponent<CardStackView>().cardObjectList)
         {
             if (SeniorObject == null)
             {

@@ -130,7 +130,7 @@ public class SFSGameController : MonoBehaviour
 			MultiPlayerGameManager.tricksPlayer4 = tricks[Server(4) - 1];
 			MultiPlayerGameManager.SurRung = string.Empty;
 			MultiPlayerGameManager.PreviousSeniorPlayer = 0;
-			GameObject.Find("GameManager").GetComponent<MultiPlayerGameManager>().sfsTrcikCollection(seat);
+			GameObject.Find("GameManager").GetComponent<MultiPlayerGameManager>().sfsTrickCollection(seat);
 		}
 		else if (cmd == "score")
 		{
