@@ -29,7 +29,7 @@ public class CardPlay: MonoBehaviour
 	/// Animates this card to targetPosition, then destroys it. Its image lives on as the matching
 	/// entry in TrickCollection's list.
 	/// </summary>
-	IEnumerator  MyCoroutine(Vector3 targetPosition,Vector3 rotationAxis,float tiltAroundZ,int index, int cardNumber, string player){
+	IEnumerator  AnimatePlayedCard(Vector3 targetPosition,Vector3 rotationAxis,float tiltAroundZ,int index, int cardNumber, string player){
 
         // Sorting order is one above the stored CardOrder, so each played card draws over the
         // previous one. The new value is stored only after the card arrives.
@@ -199,7 +199,7 @@ public class CardPlay: MonoBehaviour
 		// stacks.
 		int tempindexnumber = cardObject.gameObject.GetComponent<CardModel>().cardNumber;
 		int tempcardnumber = cardObject.GetComponent<CardModel>().cardIndex;
-		StartCoroutine( MyCoroutine(targetPosition,rotationAxis, degreeRandomZ,tempindexnumber,tempcardnumber,player));
+		StartCoroutine( AnimatePlayedCard(targetPosition,rotationAxis, degreeRandomZ,tempindexnumber,tempcardnumber,player));
 		int tempPlayer = cardObject.GetComponent<CardModel>().playerNumber;
 		GameObject.Find("CurrentTrickViewer").GetComponent<CardStack>().Push(tempcardnumber, tempPlayer);
 		GameObject.Find("TrickCollection").GetComponent<CardStack>().Push(tempcardnumber, targetPosition,degreeRandomZ);

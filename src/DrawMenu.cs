@@ -17,13 +17,13 @@ public class DrawMenu : MonoBehaviour
 		if (toggleMenu)
 		{
 			Vector3 thePosition = new Vector3(1535, menu.transform.position.y, transform.position.z);
-			StartCoroutine ( MyCoroutine (thePosition) );
+			StartCoroutine ( AnimateMenu (thePosition) );
 			toggleMenu = false;
 		}
 		else
 		{
 			Vector3 thePosition = new Vector3(-344, -89, transform.position.z);
-			StartCoroutine ( MyCoroutine (thePosition) );
+			StartCoroutine ( AnimateMenu (thePosition) );
 			toggleMenu = true;
 		}
 	}
@@ -32,7 +32,7 @@ public class DrawMenu : MonoBehaviour
 	/// Each frame closes a fifth of the remaining gap, so the slide eases out. For example, 100
 	/// units away moves 20 units, then 16. It stops within 0.05.
 	/// </summary>
-	IEnumerator MyCoroutine (Vector3 targetPosition)
+	IEnumerator AnimateMenu (Vector3 targetPosition)
 	{
 		while(Vector3.Distance(menu.transform.position, targetPosition) > .05f)
 		{

@@ -458,7 +458,7 @@ public class GameManager : MonoBehaviour {
             if (PlayerPrefs.GetInt("SoundEffects") == 0)
                 GameObject.Find ("main screen_style_new").GetComponent<AudioSource> ().Play ();
 
-            StartCoroutine (MyCoroutine (new Vector3 (-1070f, -608f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
+            StartCoroutine (AnimateCollectedCard (new Vector3 (-1070f, -608f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
 		}
 		else if(collectPlayerNumber == 2)
 		{
@@ -466,7 +466,7 @@ public class GameManager : MonoBehaviour {
 				GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
 
 
-			StartCoroutine (MyCoroutine (new Vector3 (1056f, -114f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
+			StartCoroutine (AnimateCollectedCard (new Vector3 (1056f, -114f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
 		}
 		else if(collectPlayerNumber == 3)
 		{
@@ -474,14 +474,14 @@ public class GameManager : MonoBehaviour {
 				GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
 
 
-			StartCoroutine (MyCoroutine (new Vector3 (-7f, 380f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
+			StartCoroutine (AnimateCollectedCard (new Vector3 (-7f, 380f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
 		}
 		else if(collectPlayerNumber == 4) 	
 		{
 			if(PlayerPrefs.GetInt("SoundEffects") ==0)
 				GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
 			
-			StartCoroutine (MyCoroutine (new Vector3 (-1070f, -110f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
+			StartCoroutine (AnimateCollectedCard (new Vector3 (-1070f, -110f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList [trickCollectCount]));
 		}
 	}
 	
@@ -489,7 +489,7 @@ public class GameManager : MonoBehaviour {
 	/// Eases the card 5 × deltaTime of the gap per frame until it lies within 0.05 units of the
 	/// target.
 	/// </summary>
-	IEnumerator MyCoroutine(Vector3 targetPosition, GameObject cardCopy) 
+	IEnumerator AnimateCollectedCard(Vector3 targetPosition, GameObject cardCopy) 
 	{
 		while (Vector3.Distance (cardCopy.transform.position, targetPosition) > 0.05f) {
 			cardCopy.transform.position = Vector3.Lerp (cardCopy.transform.position, targetPosition, 5f * Time.deltaTime);

@@ -389,7 +389,7 @@ public class MultiPlayerGameManager : MonoBehaviour
             {
                 GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
             }
-            StartCoroutine(MyCoroutine(new Vector3(-1070.0f, -608.0f),GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
+            StartCoroutine(AnimateCollectedCard(new Vector3(-1070.0f, -608.0f),GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
         }
         else if (collectPlayerNumber == 2)
         {
@@ -397,7 +397,7 @@ public class MultiPlayerGameManager : MonoBehaviour
             {
                 GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
             }
-            StartCoroutine(MyCoroutine(new Vector3(1056.0f, -114.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
+            StartCoroutine(AnimateCollectedCard(new Vector3(1056.0f, -114.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
         }
         else if (collectPlayerNumber == 3)
         {
@@ -405,7 +405,7 @@ public class MultiPlayerGameManager : MonoBehaviour
             {
                 GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
             }
-            StartCoroutine(MyCoroutine(new Vector3(-7.0f, 380.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
+            StartCoroutine(AnimateCollectedCard(new Vector3(-7.0f, 380.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
         }
         else if (collectPlayerNumber == 4)
         {
@@ -413,16 +413,15 @@ public class MultiPlayerGameManager : MonoBehaviour
             {
                 GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
             }
-            StartCoroutine(MyCoroutine(new Vector3(-1070.0f, -110.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
+            StartCoroutine(AnimateCollectedCard(new Vector3(-1070.0f, -110.0f), GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList[trickCollectCount]));
         }
     }
 
     /// <summary>
     /// Each frame the card eases 5 * deltaTime of the remaining way toward its target, and stops
-    /// within 0.05 units. The distance is measured from the world position, but the card's local
-    /// position is what gets set.
+    /// within 0.05 units.
     /// </summary>
-    IEnumerator MyCoroutine(Vector3 targetPosition,GameObject cardCopy)
+    IEnumerator AnimateCollectedCard(Vector3 targetPosition,GameObject cardCopy)
     {
         while (Vector3.Distance(cardCopy.transform.position, targetPosition) > 0.05f)
         {

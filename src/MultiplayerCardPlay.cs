@@ -21,7 +21,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
     /// <summary>
     /// Flies a played card onto the trick pile, then removes it and re-opens card play.
     /// </summary>
-    IEnumerator MyCoroutine(Vector3 targetPosition, Vector3 rotationAxis, float tiltAroundZ, int index, int cardNumber, string player)
+    IEnumerator AnimatePlayedCard(Vector3 targetPosition, Vector3 rotationAxis, float tiltAroundZ, int index, int cardNumber, string player)
     {
         // Each played card draws one sorting layer above the last, so later cards cover earlier
         // ones. The new value is saved only after the card lands.
@@ -252,7 +252,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
 
         int temp = cardObject.gameObject.GetComponent<CardModel>().cardNumber;
         int temp1 = cardObject.GetComponent<CardModel>().cardIndex;
-        StartCoroutine(MyCoroutine(v, rotationAxis, randomAngle,temp, temp1, player));
+        StartCoroutine(AnimatePlayedCard(v, rotationAxis, randomAngle,temp, temp1, player));
 
         int tempPlayerNumber = cardObject.GetComponent<CardModel>().playerNumber;
         Debug.Log("Card index is " + temp1);
