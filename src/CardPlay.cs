@@ -29,13 +29,13 @@ public class CardPlay: MonoBehaviour
 	/// Animates this card to targetPosition, then destroys it. Its image lives on as the matching
 	/// entry in TrickCollection's list.
 	/// </summary>
-	IEnumerator  AnimatePlayedCard(Vector3 targetPosition,Vector3 rotationAxis,float tiltAroundZ,int index, int cardNumber, string player){
+	IEnumerator  AnimatePlayedCard(Vector3 targetPosition,Vector3 rotationAxis,float tiltAroundZ,int cardNumber, int cardIndex, string player){
 
         // Sorting order is one above the stored CardOrder, so each played card draws over the
         // previous one. The new value is stored only after the card arrives.
-        int temp = PlayerPrefs.GetInt("CardOrder")+1;
-        Debug.Log("Card order is : " + temp);
-        gameObject.GetComponent<SpriteRenderer>().sortingOrder = temp;
+        int sortingOrder = PlayerPrefs.GetInt("CardOrder")+1;
+        Debug.Log("Card order is : " + sortingOrder);
+        gameObject.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
 		// Each frame closes about 10 * deltaTime of the remaining gap, about a sixth at 60 fps,
 		// until within 0.05 units.
 		while(Vector3.Distance( transform.position, targetPosition) >0.05f)
@@ -54,13 +54,13 @@ public class CardPlay: MonoBehaviour
             PlayNowPanel.SetActive(true);
         }
        
-        PlayerPrefs.SetInt("CardOrder",temp);
+        PlayerPrefs.SetInt("CardOrder",sortingOrder);
 		Destroy (this.gameObject.GetComponent <CardPlay>());
 		Destroy (this.gameObject);
 
 		// Destroy is deferred to the end of the frame, so this still runs after the calls above.
-		GameObject tempObject =  GameObject.Find("TrickCollection");
-		tempObject.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardNumber).GetComponent<SpriteRenderer>().enabled = true;
+		GameObject trickCollection =  GameObject.Find("TrickCollection");
+		trickCollection.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardIndex).GetComponent<SpriteRenderer>().enabled = true;
 		if (player == "Player1") {
             yield return new WaitForSeconds (1);
 			GameLogic.AllowCardPlay = true;
@@ -106,21 +106,21 @@ public class CardPlay: MonoBehaviour
 		if(gameObject.GetComponent<CardModel>().playerNumber == 1){
 		// Counts non-null GameManager.SurRung cards left in seat 1's hand. Zero allows any card to
 		// be played.
-		int surrungcount = 0;
+		int surRungCount = 0;
 		for(int i = 0;i < GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.Count; i++){
-			if (GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.ToArray()[i] != null && GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.ToArray()[i].GetComponent<CardModel>().cardGroup == GameManager.SurRung) {
-				surrungcount++;
+			if (GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i] != null && GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i].GetComponent<CardModel>().cardGroup == GameManager.SurRung) {
+				surRungCount++;
 			}
 		}
 			// Playable when the card matches GameManager.SurRung, SurRung is empty, or the hand
 			// holds none of it.
-			if(GameManager.inputBool == true && GameManager.playerTurn == 1 && (((transform.GetComponent<CardModel>().cardGroup == GameManager.SurRung) || GameManager.SurRung == string.Empty) || surrungcount == 0)){
+			if(GameManager.inputBool == true && GameManager.playerTurn == 1 && (((transform.GetComponent<CardModel>().cardGroup == GameManager.SurRung) || GameManager.SurRung == string.Empty) || surRungCount == 0)){
 				// Lowers every other card to y -630, skipping the tapped slot and null slots.
 				for (int i = 0; i < GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.Count; i++) {
-					int tempnumber = gameObject.GetComponent<CardModel>().cardNumber;
-					if (tempnumber != i && GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.ToArray()[i] != null) {
-						GameObject tempobj = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.ToArray()[i];
-						tempobj.transform.position = new Vector3(tempobj.transform.position.x, -630, tempobj.transform.position.z);
+					int cardNumber = gameObject.GetComponent<CardModel>().cardNumber;
+					if (cardNumber != i && GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i] != null) {
+						GameObject card = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i];
+						card.transform.position = new Vector3(card.transform.position.x, -630, card.transform.position.z);
 					}
 				}
                 firstPressPos = new Vector2 (Input.mousePosition.x, Input.mousePosition.y);
@@ -164,7 +164,7 @@ public class CardPlay: MonoBehaviour
 				}
                 Debug.Log("Mouse Down");
             }
-			else if(GameManager.inputBool == true && GameManager.playerTurn == 1 && surrungcount != 0){
+			else if(GameManager.inputBool == true && GameManager.playerTurn == 1 && surRungCount != 0){
 				// SoundEffects 0, the default, means sound is on.
 				if (PlayerPrefs.GetInt ("SoundEffects", 0) == 0) {
 					GameObject.Find("Rung").GetComponent<AudioSource>().Play();
@@ -197,15 +197,15 @@ public class CardPlay: MonoBehaviour
         }
 		// cardNumber is the slot in the hand list. cardIndex identifies the card pushed onto the
 		// stacks.
-		int tempindexnumber = cardObject.gameObject.GetComponent<CardModel>().cardNumber;
-		int tempcardnumber = cardObject.GetComponent<CardModel>().cardIndex;
-		StartCoroutine( AnimatePlayedCard(targetPosition,rotationAxis, degreeRandomZ,tempindexnumber,tempcardnumber,player));
-		int tempPlayer = cardObject.GetComponent<CardModel>().playerNumber;
-		GameObject.Find("CurrentTrickViewer").GetComponent<CardStack>().Push(tempcardnumber, tempPlayer);
-		GameObject.Find("TrickCollection").GetComponent<CardStack>().Push(tempcardnumber, targetPosition,degreeRandomZ);
+		int cardNumber = cardObject.GetComponent<CardModel>().cardNumber;
+		int cardIndex = cardObject.GetComponent<CardModel>().cardIndex;
+		StartCoroutine( AnimatePlayedCard(targetPosition,rotationAxis, degreeRandomZ,cardNumber,cardIndex,player));
+		int playerNumber = cardObject.GetComponent<CardModel>().playerNumber;
+		GameObject.Find("CurrentTrickViewer").GetComponent<CardStack>().Push(cardIndex, playerNumber);
+		GameObject.Find("TrickCollection").GetComponent<CardStack>().Push(cardIndex, targetPosition,degreeRandomZ);
 		// The slot is set to null, not removed, so the cardNumber slots of the other cards stay
 		// valid. The loops above skip nulls.
-		GameObject.Find(player).GetComponent<CardStackView>().cardObjectList[tempindexnumber] = null;
+		GameObject.Find(player).GetComponent<CardStackView>().cardObjectList[cardNumber] = null;
 		
 		Debug.Log((GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList.Count + 1) %4);
 		// Example: Count 7 gives 8 % 4 == 0, so the turn does not advance. Otherwise it cycles 1,

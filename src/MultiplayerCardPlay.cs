@@ -21,7 +21,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
     /// <summary>
     /// Flies a played card onto the trick pile, then removes it and re-opens card play.
     /// </summary>
-    IEnumerator AnimatePlayedCard(Vector3 targetPosition, Vector3 rotationAxis, float tiltAroundZ, int index, int cardNumber, string player)
+    IEnumerator AnimatePlayedCard(Vector3 targetPosition, Vector3 rotationAxis, float tiltAroundZ, int cardNumber, int cardIndex, string player)
     {
         // Each played card draws one sorting layer above the last, so later cards cover earlier
         // ones. The new value is saved only after the card lands.
@@ -44,9 +44,9 @@ public class MultiPlayerCardPlay : MonoBehaviour
 
         Destroy(gameObject.GetComponent<CardPlay>());
         Destroy(gameObject);
-        GameObject tempObject = GameObject.Find("TrickCollection");
+        GameObject trickCollection = GameObject.Find("TrickCollection");
         // Shows this card's entry of the trick pile now that the moving card has gone.
-        tempObject.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardNumber).GetComponent<SpriteRenderer>().enabled = true;
+        trickCollection.GetComponent<CardStackView>().cardObjectList.Find(card => card.GetComponent<CardModel>().cardIndex == cardIndex).GetComponent<SpriteRenderer>().enabled = true;
 
         if (player == "Player1")
         {
@@ -137,7 +137,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
         if (this.gameObject.GetComponent<CardModel>().playerNumber == 1)
         {
             //check for surrung
-            int SurRungCounter = 0;
+            int surRungCount = 0;
             // Counts the SurRung cards still in hand. Played cards leave null slots, which are
             // skipped.
             for (int i = 0; i < GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.Count; i++)
@@ -145,7 +145,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
                 if (GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i] != null) {
                     if (GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i].GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung)
                     {
-                        SurRungCounter++;
+                        surRungCount++;
                     }
                 }
             }
@@ -154,20 +154,19 @@ public class MultiPlayerCardPlay : MonoBehaviour
             {
                 // Follow-suit rule. The card must match SurRung, unless no suit has been led yet
                 // or the hand holds none of it.
-                if (transform.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung || MultiPlayerGameManager.SurRung == string.Empty || SurRungCounter == 0)
+                if (transform.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung || MultiPlayerGameManager.SurRung == string.Empty || surRungCount == 0)
                 {
                     
                     // Lowers every other card so that only one card is raised at a time.
                     for (int i = 0; i < GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList.Count; i++)
                     {
-                        int temp = this.gameObject.GetComponent<CardModel>().cardNumber;
-                        if (temp != i)
+                        int cardNumber = this.gameObject.GetComponent<CardModel>().cardNumber;
+                        if (cardNumber != i)
                         {
                             if (GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i] != null)
                             {
-                                GameObject tempObject = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i];
-                                Vector3 s = new Vector3(tempObject.transform.position.x, -630, tempObject.transform.position.z);
-                                tempObject.transform.position = s;
+                                GameObject card = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[i];
+                                card.transform.position = new Vector3(card.transform.position.x, -630, card.transform.position.z);
                             }
                         }
                         
@@ -238,7 +237,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
         int RandomValueY = Random.Range(-150, -50);
         int RandomValueZ = 2;
 
-        Vector3 v = new Vector3(RandomValueX, RandomValueY, RandomValueZ);
+        Vector3 targetPosition = new Vector3(RandomValueX, RandomValueY, RandomValueZ);
 
         rotationAxis = new Vector3(0, 0, Random.Range(-30, 30));
         // z -5 keeps the moving card in front of the others.
@@ -250,14 +249,14 @@ public class MultiPlayerCardPlay : MonoBehaviour
             GameObject.Find("main screen_style_new").GetComponent<AudioSource>().Play();
         }
 
-        int temp = cardObject.gameObject.GetComponent<CardModel>().cardNumber;
-        int temp1 = cardObject.GetComponent<CardModel>().cardIndex;
-        StartCoroutine(AnimatePlayedCard(v, rotationAxis, randomAngle,temp, temp1, player));
+        int cardNumber = cardObject.GetComponent<CardModel>().cardNumber;
+        int cardIndex = cardObject.GetComponent<CardModel>().cardIndex;
+        StartCoroutine(AnimatePlayedCard(targetPosition, rotationAxis, randomAngle,cardNumber, cardIndex, player));
 
-        int tempPlayerNumber = cardObject.GetComponent<CardModel>().playerNumber;
-        Debug.Log("Card index is " + temp1);
-        GameObject.Find("CurrentTrickViewer").GetComponent<CardStack>().Push(temp1, tempPlayerNumber);
-        GameObject.Find("TrickCollection").GetComponent<CardStack>().Push(temp1, v, randomAngle);
+        int playerNumber = cardObject.GetComponent<CardModel>().playerNumber;
+        Debug.Log("Card index is " + cardIndex);
+        GameObject.Find("CurrentTrickViewer").GetComponent<CardStack>().Push(cardIndex, playerNumber);
+        GameObject.Find("TrickCollection").GetComponent<CardStack>().Push(cardIndex, targetPosition, randomAngle);
         if (this.LoadingBar.gameObject.activeSelf)
         {
             this.LoadingBar.gameObject.SetActive(false);
@@ -265,7 +264,7 @@ public class MultiPlayerCardPlay : MonoBehaviour
         }
         // The slot is nulled rather than removed, so the remaining cards' cardNumber values still
         // match their list indices.
-        GameObject.Find(player).GetComponent<CardStackView>().cardObjectList[temp] = null;
+        GameObject.Find(player).GetComponent<CardStackView>().cardObjectList[cardNumber] = null;
         // On our turn, the move is sent and the turn ends. Otherwise, only a confirmation is sent.
         if (MultiPlayerGameManager.playerTurn == 1)
         {
