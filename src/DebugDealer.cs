@@ -644,35 +644,35 @@ public class DebugDealer : MonoBehaviour
                 audio.Play();
             }
 
-            GameObject gameObj1 = GameObject.Find("CardBack1");
+            GameObject cardBack1 = GameObject.Find("CardBack1");
             // CardBack1..3 go to the right side (x about 894..958), 4..6 to the left (x about
             // -974..-909), and 7..9 to the top (y about 353..370). Each seat shares one tilt,
             // except that CardBack1..3 have three different tilts.
-            StartCoroutine(AnimateCard(gameObj1, new Vector3(894, -128.0f, gameObj1.transform.position.z), 43.5f));
+            StartCoroutine(AnimateCard(cardBack1, new Vector3(894, -128.0f, cardBack1.transform.position.z), 43.5f));
 
-            GameObject gameObj8 = GameObject.Find("CardBack4");
-            StartCoroutine(AnimateCard(gameObj8, new Vector3(-974, -122.0f, gameObj8.transform.position.z), 345.0f));
+            GameObject cardBack4 = GameObject.Find("CardBack4");
+            StartCoroutine(AnimateCard(cardBack4, new Vector3(-974, -122.0f, cardBack4.transform.position.z), 345.0f));
 
-            GameObject gameObj14 = GameObject.Find("CardBack7");
-            StartCoroutine(AnimateCard(gameObj14, new Vector3(87, 370.0f, gameObj14.transform.position.z), 345.0f));
+            GameObject cardBack7 = GameObject.Find("CardBack7");
+            StartCoroutine(AnimateCard(cardBack7, new Vector3(87, 370.0f, cardBack7.transform.position.z), 345.0f));
 
-            GameObject gameObj2 = GameObject.Find("CardBack2");
-            StartCoroutine(AnimateCard(gameObj2, new Vector3(926, -109.0f, gameObj2.transform.position.z), 33.56963f));
+            GameObject cardBack2 = GameObject.Find("CardBack2");
+            StartCoroutine(AnimateCard(cardBack2, new Vector3(926, -109.0f, cardBack2.transform.position.z), 33.56963f));
 
-            GameObject gameObj9 = GameObject.Find("CardBack5");
-            StartCoroutine(AnimateCard(gameObj9, new Vector3(-942, -124, gameObj9.transform.position.z), 333.0f));
+            GameObject cardBack5 = GameObject.Find("CardBack5");
+            StartCoroutine(AnimateCard(cardBack5, new Vector3(-942, -124, cardBack5.transform.position.z), 333.0f));
 
-            GameObject gameObj15 = GameObject.Find("CardBack8");
-            StartCoroutine(AnimateCard(gameObj15, new Vector3(119, 368.0f, gameObj15.transform.position.z), 333.0f));
+            GameObject cardBack8 = GameObject.Find("CardBack8");
+            StartCoroutine(AnimateCard(cardBack8, new Vector3(119, 368.0f, cardBack8.transform.position.z), 333.0f));
 
-            GameObject gameObj3 = GameObject.Find("CardBack3");
-            StartCoroutine(AnimateCard(gameObj3, new Vector3(958, -104, gameObj3.transform.position.z), 15.0f));
+            GameObject cardBack3 = GameObject.Find("CardBack3");
+            StartCoroutine(AnimateCard(cardBack3, new Vector3(958, -104, cardBack3.transform.position.z), 15.0f));
 
-            GameObject gameObj10 = GameObject.Find("CardBack6");
-            StartCoroutine(AnimateCard(gameObj10, new Vector3(-909, -139, gameObj10.transform.position.z), 320.6211f));
+            GameObject cardBack6 = GameObject.Find("CardBack6");
+            StartCoroutine(AnimateCard(cardBack6, new Vector3(-909, -139, cardBack6.transform.position.z), 320.6211f));
 
-            GameObject gameObj16 = GameObject.Find("CardBack9");
-            StartCoroutine(AnimateCard(gameObj16, new Vector3(152, 353, gameObj16.transform.position.z), 320.6211f));
+            GameObject cardBack9 = GameObject.Find("CardBack9");
+            StartCoroutine(AnimateCard(cardBack9, new Vector3(152, 353, cardBack9.transform.position.z), 320.6211f));
 
             SortCards();
 
@@ -744,10 +744,10 @@ public class DebugDealer : MonoBehaviour
                 // Slots are 145 units apart from x = -692. For 13 cards, i = 0 lands at -692 and i
                 // = 12 at 1048. z runs 13 down to 1, and sortingOrder rises with i, so cards
                 // further right draw on top.
-                float centerPosition = 145 * i;
+                float offset = 145 * i;
 
                 GameObject gameObj = GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[index];
-                StartCoroutine(AnimateSortingCards(gameObj, new Vector3(-692 + centerPosition, gameObj.transform.position.y, 13 - i)));
+                StartCoroutine(AnimateSortingCards(gameObj, new Vector3(-692 + offset, gameObj.transform.position.y, 13 - i)));
                 gameObj.GetComponent<SpriteRenderer>().sortingOrder = i;
             }
         }
@@ -969,18 +969,18 @@ public class DebugDealer : MonoBehaviour
         StartCoroutine(CardDisplayCoroutine(newPosition, rotationAxis, tiltAroundZ));
         // cardNumber is used as the card's slot in Player1's cardObjectList. Clearing that slot to
         // null makes FindHighestRankCard and Sort skip the played card.
-        int sortingOrder = gameObject.GetComponent<CardModel>().cardNumber;
-        GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[sortingOrder] = null;
+        int cardNumber = gameObject.GetComponent<CardModel>().cardNumber;
+        GameObject.Find("Player1").GetComponent<CardStackView>().cardObjectList[cardNumber] = null;
     }
 
     IEnumerator CardDisplayCoroutine(Vector3 targetPosition, Vector3 rotationAxis, float tiltAroundZ)
     {
         // Each played card draws one sortingOrder above the last. The counter in PlayerPrefs is
         // written only after the card lands, so two cards in flight at once read the same value.
-        int temp = PlayerPrefs.GetInt("CardOrder") + 1;
-        Debug.Log("Card order is : " + temp);
+        int sortingOrder = PlayerPrefs.GetInt("CardOrder") + 1;
+        Debug.Log("Card order is : " + sortingOrder);
 
-        GetComponent<SpriteRenderer>().sortingOrder = temp;
+        GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
 
         while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
         {
@@ -989,7 +989,7 @@ public class DebugDealer : MonoBehaviour
             transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 5.0f);
             yield return null;
         }
-        PlayerPrefs.SetInt("CardOrder",temp);
+        PlayerPrefs.SetInt("CardOrder",sortingOrder);
         // Once the card has landed, its CardPlay component is removed.
         Destroy(gameObject.GetComponent<CardPlay>());
         yield return 0;

@@ -514,35 +514,35 @@ public class MultiPlayerDealer : MonoBehaviour
 			if (PlayerPrefs.GetInt ("SoundEffects") == 0) {
 				audio.Play ();
 			}
-			GameObject dummy = GameObject.Find ("CardBack1");
+			GameObject cardBack = GameObject.Find ("CardBack1");
 			// The nine card backs are moved to fixed positions and tilts in groups of three
 			// (1/4/7, 2/5/8, 3/6/9). The three in each group share a step, and the last two of
 			// each group share the same angle.
-			StartCoroutine (AnimateCard (dummy, new Vector3 (694, 49, dummy.transform.position.z), 43.5f));
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (694, 49, cardBack.transform.position.z), 43.5f));
 
-			dummy = GameObject.Find ("CardBack4");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-1174, 56, dummy.transform.position.z), 345f));
+			cardBack = GameObject.Find ("CardBack4");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-1174, 56, cardBack.transform.position.z), 345f));
 
-			dummy = GameObject.Find ("CardBack7");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-113, 548, dummy.transform.position.z), 345f));
+			cardBack = GameObject.Find ("CardBack7");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-113, 548, cardBack.transform.position.z), 345f));
 
-			dummy = GameObject.Find ("CardBack2");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (725, 69, dummy.transform.position.z), 33.569633f));
+			cardBack = GameObject.Find ("CardBack2");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (725, 69, cardBack.transform.position.z), 33.569633f));
 
-			dummy = GameObject.Find ("CardBack5");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-1142, 54, dummy.transform.position.z), 333f));
+			cardBack = GameObject.Find ("CardBack5");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-1142, 54, cardBack.transform.position.z), 333f));
 
-			dummy = GameObject.Find ("CardBack8");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-81, 546, dummy.transform.position.z), 333f));
+			cardBack = GameObject.Find ("CardBack8");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-81, 546, cardBack.transform.position.z), 333f));
 
-			dummy = GameObject.Find ("CardBack3");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (757, 74, dummy.transform.position.z), 15f));
+			cardBack = GameObject.Find ("CardBack3");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (757, 74, cardBack.transform.position.z), 15f));
 
-			dummy = GameObject.Find ("CardBack6");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-1109, 39, dummy.transform.position.z) , 320.62115f));
+			cardBack = GameObject.Find ("CardBack6");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-1109, 39, cardBack.transform.position.z) , 320.62115f));
 
-			dummy = GameObject.Find ("CardBack9");
-			StartCoroutine (AnimateCard (dummy, new Vector3 (-48, 531, dummy.transform.position.z), 320.62115f));
+			cardBack = GameObject.Find ("CardBack9");
+			StartCoroutine (AnimateCard (cardBack, new Vector3 (-48, 531, cardBack.transform.position.z), 320.62115f));
 
 
 
@@ -599,25 +599,25 @@ public class MultiPlayerDealer : MonoBehaviour
 	void Sort(List<int> sortedCards, List<int> newCards){
 		for (int i = 0; i < sortedCards.Count; i++) {
 
-			int count = 0;
+			int index = 0;
 			for (int j = 0; j < newCards.Count; j++) {
 				if (sortedCards [i] == newCards [j]) {
-					count = j;
+					index = j;
 				}
 
 			}
 
 
-			if (GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList [count] != null) {
+			if (GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList [index] != null) {
 
 
 				// The slot is 145 units wide, starting at x = -692. For example, i = 0 gives x
 				// -692 and z 13, and i = 12 gives x 1048 and z 1, so later cards sit at lower z
 				// and higher sortingOrder.
-				float val = 145 * i;
+				float offset = 145 * i;
 
-				GameObject card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList [count];
-				StartCoroutine (AnimateSortingCards (card, new Vector3 (-692 + val, card.transform.position.y, (float)(13 - i))));
+				GameObject card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList [index];
+				StartCoroutine (AnimateSortingCards (card, new Vector3 (-692 + offset, card.transform.position.y, (float)(13 - i))));
 				card.GetComponent<SpriteRenderer> ().sortingOrder = i;
 			}
 			
@@ -671,120 +671,120 @@ public class MultiPlayerDealer : MonoBehaviour
 	/// </summary>
 	void ShowCards(){
 
-		GameObject dummy ;
+		GameObject card ;
 		Vector3 targetPosition = Vector3.zero;
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[0];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[0];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[1];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[1];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[2];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition , 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[2];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition , 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[3];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[3];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[4];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[4];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[5];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[5];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[6];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[6];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[7];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[7];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[8];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[8];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[9];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[9];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[10];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition , 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[10];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition , 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[11];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[11];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[12];
-		targetPosition = new Vector3 (dummy.transform.position.x, -630, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[12];
+		targetPosition = new Vector3 (card.transform.position.x, -630, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 	}
 
 	/// <summary>
 	/// This lowers all 13 cards to -972, below their resting height of -630.
 	/// </summary>
 	void HideCards(){
-		GameObject dummy ;
+		GameObject card ;
 		Vector3 targetPosition = Vector3.zero;
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[0];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[0];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[1];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[1];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[2];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition , 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[2];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition , 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[3];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[3];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[4];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[4];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[5];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[5];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[6];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[6];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[7];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[7];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[8];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[8];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[9];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition , 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[9];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition , 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[10];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[10];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[11];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[11];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 
-		dummy = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[12];
-		targetPosition = new Vector3 (dummy.transform.position.x, -972, dummy.transform.position.z);
-		StartCoroutine (AnimateCard (dummy, targetPosition, 0));
+		card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList[12];
+		targetPosition = new Vector3 (card.transform.position.x, -972, card.transform.position.z);
+		StartCoroutine (AnimateCard (card, targetPosition, 0));
 	}
 
 
@@ -803,9 +803,9 @@ public class MultiPlayerDealer : MonoBehaviour
 			// factors above 1.
 			gameObj.transform.localPosition = Vector3.Lerp (gameObj.transform.localPosition, targetPosition, 5f * Time.deltaTime);
 			// Tilt card around Z axis
-			Quaternion target1 = Quaternion.Euler(0, 0,tiltAroundZ);
+			Quaternion target = Quaternion.Euler(0, 0,tiltAroundZ);
 			// Rotate card
-				gameObj.transform.rotation = Quaternion.Slerp(gameObj.transform.rotation, target1, Time.deltaTime * 50.0f);
+				gameObj.transform.rotation = Quaternion.Slerp(gameObj.transform.rotation, target, Time.deltaTime * 50.0f);
 					yield return null;
 
 		}
@@ -844,22 +844,22 @@ public class MultiPlayerDealer : MonoBehaviour
 		// Each played card is drawn one order above the last saved value. The value is saved only
 		// after the card lands, so a card started before the previous one lands gets the same
 		// order.
-		int temp = PlayerPrefs.GetInt ("CardOrder") + 1;
-		Debug.Log ("Card order is : " + temp);
-		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = temp;
+		int sortingOrder = PlayerPrefs.GetInt ("CardOrder") + 1;
+		Debug.Log ("Card order is : " + sortingOrder);
+		gameObject.GetComponent<SpriteRenderer> ().sortingOrder = sortingOrder;
 		while (Vector3.Distance(transform.position, targetPosition) > 0.05f)
 		{
 			transform.position = Vector3.Lerp(transform.position, targetPosition, 10f * Time.deltaTime);
 			// Tilt card around Z axis
-			Quaternion target1 = Quaternion.Euler(0, 0,tiltAroundZ);
+			Quaternion target = Quaternion.Euler(0, 0,tiltAroundZ);
 			// Rotate card
-			transform.rotation = Quaternion.Slerp(transform.rotation, target1, Time.deltaTime * 5.0f);
+			transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * 5.0f);
 
 			yield return null;
 
 		}
 
-		PlayerPrefs.SetInt ("CardOrder" , temp);
+		PlayerPrefs.SetInt ("CardOrder" , sortingOrder);
 
 		// The CardPlay component is removed only after the card has reached its target.
 		Destroy(gameObject.GetComponent<CardPlay>());
