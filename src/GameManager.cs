@@ -87,9 +87,9 @@ public class GameManager : MonoBehaviour {
 		if(Application.loadedLevel == 3 || Application.loadedLevel== 4 || Application.loadedLevel== 5)
 		{
 			
-			int checkDealerCount = GameObject.Find("CardDealer").GetComponent<CardStack>().CardCount;
+			int dealerCardCount = GameObject.Find("CardDealer").GetComponent<CardStack>().CardCount;
 
-			if(checkDealerCount == 0)
+			if(dealerCardCount == 0)
 			{
 				inputBool = true;
 			}
@@ -354,7 +354,7 @@ public class GameManager : MonoBehaviour {
 			// dealer's data and view.
 			if(showCard == 0)
 			{
-				if(checkDealerCount == 52 && GameObject.Find("CardDealer").GetComponent<CardStackView>().cardObjectList.Count == 52)
+				if(dealerCardCount == 52 && GameObject.Find("CardDealer").GetComponent<CardStackView>().cardObjectList.Count == 52)
 				{
 					if(PlayerPrefs.GetInt("SoundEffects") ==0)
 						GameObject.Find("CardDealer").GetComponent<AudioSource>().Play();

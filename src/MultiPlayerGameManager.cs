@@ -114,7 +114,7 @@ public class MultiPlayerGameManager : MonoBehaviour
         // Only scenes 3, 4 and 5 hold the table objects that the Find calls below look up.
         if (Application.loadedLevel == 3 || Application.loadedLevel == 4 || Application.loadedLevel == 5)
         {
-            int predeckcount = GameObject.Find("CardDealer").GetComponent<CardStack>().CardCount;
+            int dealerCardCount = GameObject.Find("CardDealer").GetComponent<CardStack>().CardCount;
             // Pads to two digits: 7 shows as "07", while 10 and above show as they are.
             if (scoreTeam1 < 10)
             {
@@ -251,7 +251,7 @@ public class MultiPlayerGameManager : MonoBehaviour
 
             // showCard being 0 means the reveal has not run yet. StartShowDeckMethod sets it to 1,
             // so this fires once per deal.
-            if (showCard == 0 && predeckcount == 52 && GameObject.Find("CardDealer").GetComponent<CardStackView>().cardObjectList.Count == 52)
+            if (showCard == 0 && dealerCardCount == 52 && GameObject.Find("CardDealer").GetComponent<CardStackView>().cardObjectList.Count == 52)
             {
                 StartShowDeckMethod();
             }

@@ -66,17 +66,17 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 	//Play opponent cards
 	public void PlayOpponentCard (int playerNumber, string cardGroup, int cardRank)
 	{
-		string player1 = "Player" + playerNumber;
+		string playerName = "Player" + playerNumber;
 		// The counter advances before the hand is searched, so it counts every call for this
 		// player even when no card in the hand matches.
 		userCardCount (playerNumber);
 		// The loop stops at the match: playCard empties the card's slot in the list being walked.
-		foreach (GameObject card in GameObject.Find(player1).GetComponent<CardStackView>().cardObjectList) {
+		foreach (GameObject card in GameObject.Find(playerName).GetComponent<CardStackView>().cardObjectList) {
 			if (card != null) {
 				if (card.GetComponent<CardModel> ().cardGroup == cardGroup && card.GetComponent<CardModel> ().cardRank == cardRank) {
 					Debug.Log ("Card Group : " + card.GetComponent<CardModel> ().cardGroup);
 					Debug.Log ("Card Rank : " + card.GetComponent<CardModel> ().cardRank);
-					Debug.Log ("Player : " + player1);
+					Debug.Log ("Player : " + playerName);
 					//Set CutEffect if SurRung has happened
 					if (MultiPlayerGameManager.SurRung != string.Empty && card.GetComponent<CardModel> ().cardGroup == MultiPlayerGameManager.Rung && MultiPlayerGameManager.Rung != MultiPlayerGameManager.SurRung) {
 						// These are cleared first because CheckSenior takes the first table card
@@ -91,7 +91,7 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 						}
 					}
 					card.GetComponent<CardModel> ().ToggleFace (true);//Show card before playing
-					card.GetComponent<MultiPlayerCardPlay> ().playCard (player1, card);
+					card.GetComponent<MultiPlayerCardPlay> ().playCard (playerName, card);
 					break;
 				}
 			}
@@ -105,48 +105,48 @@ public class MultiplayerOpponentCardPlay : MonoBehaviour
 		if (index < 13) {
 			if (playerNumber == 2) {
 				if (index == 10) {
-					GameObject g = GameObject.Find ("CardBack3");
-					StartCoroutine (AnimateCard (g, new Vector3 (1050.0f, 50.0f, g.transform.position.z), 0.0f));
-					g.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack3");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (1050.0f, 50.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 11) {
-					GameObject g2 = GameObject.Find ("CardBack2");
-					StartCoroutine (AnimateCard (g2, new Vector3 (1050.0f, 45.0f, g2.transform.position.z), 0.0f));
-					g2.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack2");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (1050.0f, 45.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 12) {
 					// This stops every coroutine on this component, including card-back animations
 					// still running for players 3 and 4.
 					StopAllCoroutines ();
-					GameObject g3 = GameObject.Find ("CardBack1");
-					StartCoroutine (AnimateCard (g3, new Vector3 (1050.0f, 25.00001f, g3.transform.position.z), 0.0f));
-					g3.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack1");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (1050.0f, 25.00001f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				}
 			} else if (playerNumber == 3) {
 				if (index == 10) {
-					GameObject g = GameObject.Find ("CardBack7");
-					StartCoroutine (AnimateCard (g, new Vector3 (0.0f, 532.0f, g.transform.position.z), 0.0f));
-					g.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack7");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (0.0f, 532.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 11) {
-					GameObject g2 = GameObject.Find ("CardBack8");
-					StartCoroutine (AnimateCard (g2, new Vector3 (0.0f, 530.0f, g2.transform.position.z), 0.0f));
-					g2.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack8");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (0.0f, 530.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 12) {
-					GameObject g3 = GameObject.Find ("CardBack9");
-					StartCoroutine (AnimateCard (g3, new Vector3 (0.0f, 515.0f, g3.transform.position.z), 0.0f));
-					g3.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack9");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (0.0f, 515.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				}
 			} else if (playerNumber == 4) {
 				if (index == 10) {
-					GameObject g = GameObject.Find ("CardBack4");
-					StartCoroutine (AnimateCard (g, new Vector3 (-1050.0f, 28.0f, g.transform.position.z), 0.0f));
-					g.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack4");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (-1050.0f, 28.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 11) {
-					GameObject g2 = GameObject.Find ("CardBack5");
-					StartCoroutine (AnimateCard (g2, new Vector3 (-1050.0f, 26.0f, g2.transform.position.z), 0.0f));
-					g2.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack5");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (-1050.0f, 26.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				} else if (index == 12) {
-					GameObject g3 = GameObject.Find ("CardBack6");
-					StartCoroutine (AnimateCard (g3, new Vector3 (-1050.0f, 11.0f, g3.transform.position.z), 0.0f));
-					g3.SetActive (false);
+					GameObject cardBack = GameObject.Find ("CardBack6");
+					StartCoroutine (AnimateCard (cardBack, new Vector3 (-1050.0f, 11.0f, cardBack.transform.position.z), 0.0f));
+					cardBack.SetActive (false);
 				}
 			}
 		}

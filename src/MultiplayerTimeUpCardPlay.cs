@@ -30,32 +30,32 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	public void CheckSenior(){
 		// SeniorObject is not cleared here, so a caller must reset it first or the scan continues
 		// from the previous senior.
-		foreach (GameObject cm in GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList) {
+		foreach (GameObject card in GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList) {
 			if (SeniorObject == null) {
-				SeniorObject = cm;
-				SeniorPlayer = cm.GetComponent<CardModel>().playerNumber;
+				SeniorObject = card;
+				SeniorPlayer = card.GetComponent<CardModel>().playerNumber;
 			} else {
-				if(cm.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung || cm.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
+				if(card.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung || card.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
 					// This branch needs the senior card's group to equal both SurRung and Rung at
 					// once, which only holds when the two names are the same group.
 					if(SeniorObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung && SeniorObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
-						if(cm.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
-							SeniorObject = cm;
-							SeniorPlayer = cm.GetComponent<CardModel>().playerNumber;
+						if(card.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
+							SeniorObject = card;
+							SeniorPlayer = card.GetComponent<CardModel>().playerNumber;
 						}
 					}else if(SeniorObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung){
-						if(cm.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung && cm.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
-							SeniorObject = cm;
-							SeniorPlayer = cm.GetComponent<CardModel>().playerNumber;
-						}else if(cm.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
+						if(card.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung && card.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
+							SeniorObject = card;
+							SeniorPlayer = card.GetComponent<CardModel>().playerNumber;
+						}else if(card.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
 							// A Rung card beats a SurRung senior whatever the ranks.
-							SeniorObject = cm;
-							SeniorPlayer = cm.GetComponent<CardModel>().playerNumber;
+							SeniorObject = card;
+							SeniorPlayer = card.GetComponent<CardModel>().playerNumber;
 						}
 					}else if(SeniorObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
-						if(cm.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung && cm.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
-							SeniorObject = cm;
-							SeniorPlayer = cm.GetComponent<CardModel>().playerNumber;
+						if(card.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung && card.GetComponent<CardModel>().cardRank > SeniorObject.GetComponent<CardModel>().cardRank){
+							SeniorObject = card;
+							SeniorPlayer = card.GetComponent<CardModel>().playerNumber;
 						}
 					}
 				}
@@ -74,8 +74,8 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 
 		// Fewer than four cards in TrickCollection means the opening trick is still being played,
 		// so the lowest card is chosen.
-		int playedPlayers = GameObject.Find("TrickCollection").GetComponent<CardStack>().cards.Count;
-		if (playedPlayers < 4) {
+		int playedCards = GameObject.Find("TrickCollection").GetComponent<CardStack>().cards.Count;
+		if (playedCards < 4) {
 			FindSmallestCard();
 		} else {
 			// Player1 leads when it won the previous trick or the current trick is empty.
@@ -174,14 +174,14 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	private void FindBadRung()
 	{
 		SelectedCardObject = null;
-		int length = 0;
+		int count = 0;
 		foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 			// Null entries are skipped because played cards leave empty slots in the list.
 			if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.Rung && cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.SurRung){
-				length ++;
+				count ++;
 			}
 		}		
-		if (length != 0) {
+		if (count != 0) {
 			foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 				if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.Rung && cardObject.GetComponent<CardModel>().cardGroup != MultiPlayerGameManager.SurRung) {		
 					if (SelectedCardObject == null) {
@@ -204,13 +204,13 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	private void FindRung()
 	{
 		SelectedCardObject = null;
-		int length = 0;
+		int count = 0;
 		foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 			if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung){
-				length ++;
+				count ++;
 			}
 		}		
-		if (length != 0) {
+		if (count != 0) {
 			foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 				if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.Rung) {		
 					if (SelectedCardObject == null) {
@@ -234,13 +234,13 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	private void FindHighestCard()
 	{
 		SelectedCardObject = null;
-		int sr = 0;
+		int count = 0;
 		foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 			if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung){
-				sr ++;
+				count ++;
 			}
 		}		
-		if (sr != 0) {
+		if (count != 0) {
 			foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 				if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung) {		
 					if (SelectedCardObject == null) {
@@ -311,13 +311,13 @@ public class MultiplayerTimeUpCardPlay : MonoBehaviour {
 	private void FindSmallestCard()
 	{
 		SelectedCardObject = null;
-		int sr = 0;
+		int count = 0;
 		foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 			if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung){
-				sr ++;
+				count ++;
 			}
 		}		
-		if (sr != 0) {
+		if (count != 0) {
 			foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView> ().cardObjectList) {	
 				if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == MultiPlayerGameManager.SurRung) {		
 					if (SelectedCardObject == null) {

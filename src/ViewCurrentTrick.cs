@@ -35,18 +35,18 @@ public class ViewCurrentTrick : MonoBehaviour
 	{  
 		if (isVisible == false) 
 		{
-			foreach( GameObject CurrentCardsInList in this.CurrentCardViewer.GetComponent<CardStackView>().cardObjectList)
+			foreach( GameObject card in this.CurrentCardViewer.GetComponent<CardStackView>().cardObjectList)
 			{
-				CurrentCardsInList.GetComponent<SpriteRenderer>().enabled = true;
+				card.GetComponent<SpriteRenderer>().enabled = true;
 			}
 			isVisible = !isVisible;
 
 		}
 		else
 		{
-			foreach( GameObject CurrentCardsInList in this.CurrentCardViewer.GetComponent<CardStackView>().cardObjectList)
+			foreach( GameObject card in this.CurrentCardViewer.GetComponent<CardStackView>().cardObjectList)
 			{
-				CurrentCardsInList.GetComponent<SpriteRenderer>().enabled = false;
+				card.GetComponent<SpriteRenderer>().enabled = false;
 			}
 			isVisible = !isVisible;
 		}
