@@ -18,7 +18,7 @@ public class CollectCoinButton : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        Debug.Log("String Format " + PlayerPrefs.GetString("CoinCollectionTime", System.String.Empty));
+        Debug.Log("String Format " + PlayerPrefs.GetString("CoinCollectionTime", string.Empty));
         // The stored value is a DateTime.ToBinary Int64 kept as a string in PlayerPrefs; with none
         // stored, 0 reads as the earliest time, so the coins are collectable.
         collectionTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("CoinCollectionTime", "0")));
@@ -27,7 +27,7 @@ public class CollectCoinButton : MonoBehaviour
         if (DateTime.Now >= collectionTime.AddMinutes(60))
         {
             CoinButton.GetComponent<Image>().sprite = coinCollect;
-            Timer.GetComponent<Text>().text = System.String.Empty;
+            Timer.GetComponent<Text>().text = string.Empty;
         }
         else
         {
@@ -45,14 +45,14 @@ public class CollectCoinButton : MonoBehaviour
         if (DateTime.Now >= collectionTime.AddMinutes(60))
         {
             CoinButton.GetComponent<Image>().sprite = coinCollect;
-            Timer.GetComponent<Text>().text = System.String.Empty;
+            Timer.GetComponent<Text>().text = string.Empty;
         }
         else
         {
             var timeDiff = collectionTime.Subtract(DateTime.Now);
             CoinButton.GetComponent<Image>().sprite = coinNotAvailable;
-            var m = Convert.ToInt64(timeDiff.Minutes) + 59;
-            var s = Convert.ToInt64(timeDiff.Seconds) + 59;
+            var m = timeDiff.Minutes + 59;
+            var s = timeDiff.Seconds + 59;
             Timer.GetComponent<Text>().text = "Collect in: " + m + "m " + s + "s";
         }
     }

@@ -141,12 +141,12 @@ public class CommonMethod : MonoBehaviour
             MultiPlayerGameManager.playerTurn= playerNumber;
 
             GameObject loadingMeter = GameObject.Find("GameManager").GetComponent<MultiPlayerGameManager>().LoadingBar.gameObject;
-            loadingMeter.gameObject.SetActive(true);
-            loadingMeter.gameObject.GetComponent<RPB>().currentAmount = 21;
-            if (!loadingMeter.gameObject.GetComponent<AudioSource>().isPlaying
+            loadingMeter.SetActive(true);
+            loadingMeter.GetComponent<RPB>().currentAmount = 21;
+            if (!loadingMeter.GetComponent<AudioSource>().isPlaying
                     && PlayerPrefs.GetInt("SoundEffects", 0) == 0)
             {
-                loadingMeter.gameObject.GetComponent<AudioSource>().Play();
+                loadingMeter.GetComponent<AudioSource>().Play();
             }
             MultiPlayerGameManager.isPlayerChangeable = true;
 

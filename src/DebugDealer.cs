@@ -58,7 +58,7 @@ public class DebugDealer : MonoBehaviour
     public void DealCards(int Selector)
     {
         RungSelector = Selector;
-        StartCoroutine(InvokeMethod(new System.Action(DealFirstSet), 0.2f, 21));
+        StartCoroutine(InvokeMethod(DealFirstSet, 0.2f, 21));
         // Moves this object to Unity's "Ignore Raycast" layer, so raycast-based clicks stop
         // hitting it once dealing starts.
         gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
@@ -70,7 +70,7 @@ public class DebugDealer : MonoBehaviour
     /// </summary>
     public void DealRemainingCards()
     {
-        StartCoroutine(InvokeMethod(new System.Action(DealSecondSet), 0.2f, 33));
+        StartCoroutine(InvokeMethod(DealSecondSet, 0.2f, 33));
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ public class DebugDealer : MonoBehaviour
             {
                 if (obj == null)
                     obj = card;
-                else if ((obj.GetComponent<CardModel>().cardRank) < (card.GetComponent<CardModel>().cardRank))
+                else if (obj.GetComponent<CardModel>().cardRank < card.GetComponent<CardModel>().cardRank)
                     obj = card;
             }
         }
@@ -232,7 +232,7 @@ public class DebugDealer : MonoBehaviour
                 // Step 32 deals nothing. It stops the last seat's view, then runs SetCards twice,
                 // 0.5 s after now and again 2.5 s later.
                 GameObject.Find("Player4").GetComponent<CardStackView>().StopAllCoroutines();
-                StartCoroutine(InvokeMethodCards(new System.Action(SetCards), 2.5f, 2));
+                StartCoroutine(InvokeMethodCards(SetCards, 2.5f, 2));
             }
         }
         else if (RungSelector == 2)
@@ -298,7 +298,7 @@ public class DebugDealer : MonoBehaviour
             else
             {
                 GameObject.Find("Player1").GetComponent<CardStackView>().StopAllCoroutines();
-                StartCoroutine(InvokeMethodCards(new System.Action(SetCards), 2.5f, 2));
+                StartCoroutine(InvokeMethodCards(SetCards, 2.5f, 2));
             }
         }
         else if (RungSelector == 3)
@@ -364,7 +364,7 @@ public class DebugDealer : MonoBehaviour
             else
             {
                 GameObject.Find("Player2").GetComponent<CardStackView>().StopAllCoroutines();
-                StartCoroutine(InvokeMethodCards(new System.Action(SetCards), 2.5f, 2));
+                StartCoroutine(InvokeMethodCards(SetCards, 2.5f, 2));
             }
         }
         else if (RungSelector == 4)
@@ -430,7 +430,7 @@ public class DebugDealer : MonoBehaviour
             else
             {
                 GameObject.Find("Player3").GetComponent<CardStackView>().StopAllCoroutines();
-                StartCoroutine(InvokeMethodCards(new System.Action(SetCards), 2.5f, 2));
+                StartCoroutine(InvokeMethodCards(SetCards, 2.5f, 2));
             }
         }
     }

@@ -240,8 +240,8 @@ public class FBholder : MonoBehaviour
 				}
 				
 				// "first_name" is one of the fields named in the request.
-				UIFBUserName.GetComponent<TextMesh>().text = ""+result.ResultDictionary["first_name"].ToString();
-				ApplicationManager.userProfileName = ""+result.ResultDictionary["first_name"].ToString();
+				UIFBUserName.GetComponent<TextMesh>().text = result.ResultDictionary["first_name"].ToString();
+				ApplicationManager.userProfileName = result.ResultDictionary["first_name"].ToString();
 				UIFBUserName.GetComponent<MeshRenderer>().sortingOrder = 4;
 			}
 		}

@@ -617,7 +617,7 @@ public class MultiPlayerDealer : MonoBehaviour
 				float offset = 145 * i;
 
 				GameObject card = GameObject.Find ("Player1").GetComponent<CardStackView> ().cardObjectList [index];
-				StartCoroutine (AnimateSortingCards (card, new Vector3 (-692 + offset, card.transform.position.y, (float)(13 - i))));
+				StartCoroutine (AnimateSortingCards (card, new Vector3 (-692 + offset, card.transform.position.y, 13 - i)));
 				card.GetComponent<SpriteRenderer> ().sortingOrder = i;
 			}
 			

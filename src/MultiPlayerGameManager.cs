@@ -220,7 +220,7 @@ public class MultiPlayerGameManager : MonoBehaviour
                                 GameObject.Find("TrickPlayer4").GetComponent<TextMesh>().text = "Tricks : " + tricksPlayer4;
                             }
 
-                            StartCoroutine(InvokeMethodTrick(new System.Action(CollectTrick), 0.0f, GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList.Count));
+                            StartCoroutine(InvokeMethodTrick(CollectTrick, 0.0f, GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList.Count));
                             // Both senior fields are cleared so the next run of tricks starts
                             // counting again.
                             CurrentSeniorPlayer = 0;
@@ -274,7 +274,7 @@ public class MultiPlayerGameManager : MonoBehaviour
         }
         GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList.Clear();
         collectPlayerNumber = playerId;
-        StartCoroutine(InvokeMethodTrick(new System.Action(CollectTrick), 0.0f, GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList.Count));
+        StartCoroutine(InvokeMethodTrick(CollectTrick, 0.0f, GameObject.Find("TrickCollection").GetComponent<CardStackView>().cardObjectList.Count));
     }
 
 
@@ -288,7 +288,7 @@ public class MultiPlayerGameManager : MonoBehaviour
             GameObject.Find("CardDealer").GetComponent<AudioSource>().Play();
         }
 
-        StartCoroutine(InvokeMethod(new System.Action(showDeckCard), 0.03f, 52));
+        StartCoroutine(InvokeMethod(showDeckCard, 0.03f, 52));
         SurRung = string.Empty;
 
         GameLogic.AllowCardPlay = true;

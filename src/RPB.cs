@@ -41,6 +41,6 @@ public class RPB : MonoBehaviour {
         }
 
         // Full fill at 20: 20 / 100 * 5 = 1, and 10 gives a half ring.
-        LoadingBar.GetComponent<Image>().fillAmount = (currentAmount / (float)(100)) * 5;
+        LoadingBar.GetComponent<Image>().fillAmount = (currentAmount / 100) * 5;
     }
 }

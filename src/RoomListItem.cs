@@ -20,7 +20,7 @@ public class RoomListItem : MonoBehaviour
     /// </summary>
     public void RoomStatusMethod()
     {
-        if (int.Parse(RoomPlayers.text.ToString()) <= 3)
+        if (int.Parse(RoomPlayers.text) <= 3)
         {
             RoomStatus.sprite = unLockImage;
         }

@@ -53,7 +53,6 @@ public class SetOpponentCharacter : MonoBehaviour {
 	int RandomNumber()
 	{
 		// The integer overload excludes the upper bound, giving 0 to 5.
-		int random = Random.Range(0,6);
-		return random;
+		return Random.Range(0,6);
 	}
 }

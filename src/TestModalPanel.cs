@@ -24,10 +24,10 @@ public class TestModalPanel : MonoBehaviour
 
 		// Fetched in Awake so the panel reference is ready before the first click.
 		modalPanel = ModalPanel.Instance();
-		myHeartAction = new UnityAction(TestHeartFunction);
-		mySpadeAction = new UnityAction(TestSpadeFunction);
-		myDiamondAction = new UnityAction(TestDiamondFunction);
-		myClubAction = new UnityAction(TestClubFunction);
+		myHeartAction = TestHeartFunction;
+		mySpadeAction = TestSpadeFunction;
+		myDiamondAction = TestDiamondFunction;
+		myClubAction = TestClubFunction;
 
 	
 	}
