@@ -51,7 +51,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_FirstPlayNowOpensTheTutorialPanelAndLaterLoadsTheTable()
+    public void FirstPlayNowOpensTheTutorialPanelAndLaterLoadsTheTable()
     {
         Menu(tutorialDone: false);
         Play.Tap("playNow");
@@ -67,7 +67,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_EntryFeesTake25_50And100CoinsAndLoadTheTable()
+    public void EntryFeesTake25_50And100CoinsAndLoadTheTable()
     {
         foreach (var (button, coins) in new[] { ("PlayWithBeginners", 475), ("PlayWithExperts", 450), ("PlayWithGamblers", 400) })
         {
@@ -81,7 +81,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_TutorialLeadsTheFirstPlayThenPlayNowLoadsTheTable()
+    public void TutorialLeadsTheFirstPlayThenPlayNowLoadsTheTable()
     {
         Menu(tutorialDone: false);
         Play.Tap("playNow");
@@ -109,7 +109,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_CoinsShowAndTheCollectButtonCountsDownAndOpensFreeCoins()
+    public void CoinsShowAndTheCollectButtonCountsDownAndOpensFreeCoins()
     {
         Menu(tutorialDone: false);
         Assert.Equal("500", Text("AvailableCoins"));
@@ -122,7 +122,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_AnHourAfterTheLastCollectionTheCollectSpriteShows()
+    public void AnHourAfterTheLastCollectionTheCollectSpriteShows()
     {
         Menu(tutorialDone: false);
         PlayerPrefs.SetString("CoinCollectionTime", DateTime.Now.AddMinutes(-61).ToBinary().ToString());
@@ -132,7 +132,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_EachPanelOpensWithItsTitleAndClosesWithTheCollidersUnderItBack()
+    public void EachPanelOpensWithItsTitleAndClosesWithTheCollidersUnderItBack()
     {
         Menu(tutorialDone: true, online: true);
         foreach (var (button, panel, title) in new[]
@@ -157,7 +157,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_ClosingTheTutorialPanelLeavesTheCollidersAsTheyAre()
+    public void ClosingTheTutorialPanelLeavesTheCollidersAsTheyAre()
     {
         Menu(tutorialDone: false);
         Play.Tap("playNow");
@@ -168,7 +168,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_EscapeSlidesTheMenuInAndOutAndTheSideMenuSlides()
+    public void EscapeSlidesTheMenuInAndOutAndTheSideMenuSlides()
     {
         Menu(tutorialDone: false);
         Engine.Key(KeyCode.Escape);
@@ -191,7 +191,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_TheTableMenuPausesTheGameUntilItIsClosed()
+    public void TheTableMenuPausesTheGameUntilItIsClosed()
     {
         Play.Start(3);
         Play.Wait(0.1f);
@@ -207,7 +207,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_BeforeTheTutorialTheCheckGreysItsItemsAndShowsTheArrow()
+    public void BeforeTheTutorialTheCheckGreysItsItemsAndShowsTheArrow()
     {
         Menu(tutorialDone: false, online: true);
         Assert.NotNull(Play.Find("Arrow"));
@@ -217,7 +217,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_AfterTheTutorialAndOnlineTheItemsWork()
+    public void AfterTheTutorialAndOnlineTheItemsWork()
     {
         Menu(tutorialDone: true, online: true);
         Assert.Null(Play.Find("Arrow"));
@@ -226,7 +226,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_ALoginOnTheSignInScreenMovesOnAndTheNameComesBackOnTheTable()
+    public void ALoginOnTheSignInScreenMovesOnAndTheNameComesBackOnTheTable()
     {
         Play.Start(1);
         Play.Wait(0.1f);
@@ -248,7 +248,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_LoggedOutTheMenuShowsTheLoginAndALoginThereStaysOnTheMenu()
+    public void LoggedOutTheMenuShowsTheLoginAndALoginThereStaysOnTheMenu()
     {
         Menu(tutorialDone: false);
         Assert.Null(Play.Find("UserName"));
@@ -260,7 +260,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_ButtonsClickAndUntintPanelsComeToTheFrontAndTheLoadingBarSpins()
+    public void ButtonsClickAndUntintPanelsComeToTheFrontAndTheLoadingBarSpins()
     {
         Menu(tutorialDone: false);
         Play.Tap("ShopButton");
@@ -278,7 +278,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void T8_T9_AFinishedHandShowsTheAdOnceWithTheSignedInPlayerAndQuitGoesToTheMenu()
+    public void AFinishedHandShowsTheAdOnceWithTheSignedInPlayerAndQuitGoesToTheMenu()
     {
         Play.Start(1);
         Play.Wait(0.1f);

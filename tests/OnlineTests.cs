@@ -222,7 +222,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O1_LobbyLogsInListsTheGameAndJoinsItOnATapUntilFourLoadTheTable()
+    public void LobbyLogsInListsTheGameAndJoinsItOnATapUntilFourLoadTheTable()
     {
         Menu();
         Assert.Equal("Online", PlayerPrefs.GetString("InternetStatus"));
@@ -245,7 +245,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O1_PlayNowLeavesTheServerAndNoServerIsOffline()
+    public void PlayNowLeavesTheServerAndNoServerIsOffline()
     {
         Menu();
         bots[0].Sfs.Send(new CreateRoomRequest(new RoomSettings("Bot1's game") { IsGame = true }, true));
@@ -261,7 +261,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O2_ServersDeckIsDealtFromTheChooserAndTheChosenSuitDealsTheRest()
+    public void ServersDeckIsDealtFromTheChooserAndTheChosenSuitDealsTheRest()
     {
         Table5(clientSeat: 1);
         Assert.True(Until(() => Play.Find("PanelBackGround") != null));
@@ -280,7 +280,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O3_TappedCardIsSentOthersCardsShowAndTimeUpPlaysForThePlayer()
+    public void TappedCardIsSentOthersCardsShowAndTimeUpPlaysForThePlayer()
     {
         Table5(clientSeat: 1);
         Assert.True(Until(() => Play.Find("PanelBackGround") != null));
@@ -307,7 +307,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O3_TimeUpVoidInTheLedSuitPlaysTheLowestCardOutsideTrump()
+    public void TimeUpVoidInTheLedSuitPlaysTheLowestCardOutsideTrump()
     {
         MultiPlayerGameManager.reInitialize();
         Play.Start(5);
@@ -326,7 +326,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O4_ServersTrickResultsShowFromOwnSeatAndEndInTheWinningScreen()
+    public void ServersTrickResultsShowFromOwnSeatAndEndInTheWinningScreen()
     {
         // Seed 2 has a collection before the last trick.
         Table5(clientSeat: 2, seed: 2);
@@ -354,7 +354,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void O5_DealAgainRedealsPlayAgainDealsInTheSameRoomQuitLeavesIt()
+    public void DealAgainRedealsPlayAgainDealsInTheSameRoomQuitLeavesIt()
     {
         // Seed 0 gives seat 1 no card of rank 10 or more in its first five.
         Table5(clientSeat: 1, seed: 0);

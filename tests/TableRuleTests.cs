@@ -57,7 +57,7 @@ public class TableRuleTests
     [InlineData("void: lowest trump", 4, new[] { "Clubs T" }, new[] { "Spades 9", "Spades 4", "Hearts 5" }, 0, "Spades 4")]
     [InlineData("trumped already, void: lowest card outside trump", 4, new[] { "Clubs T", "Spades 9" }, new[] { "Hearts 9", "Spades 2", "Hearts 4" }, 0, "Hearts 4")]
     [InlineData("leading after a win: highest card but an ace", 4, new string[0], new[] { "Hearts A", "Hearts 9", "Clubs 5" }, 2, "Hearts 9")]
-    public void T6_ComputerSeatChoosesItsCard(string rule, int pileCards, string[] trick, string[] hand, int previousSenior, string expected)
+    public void ComputerSeatChoosesItsCard(string rule, int pileCards, string[] trick, string[] hand, int previousSenior, string expected)
     {
         SetTable("Spades", pileCards, 2, trick, previousSenior);
         foreach (string card in hand)
@@ -71,7 +71,7 @@ public class TableRuleTests
     [InlineData("the highest of the led suit", new[] { "Clubs T", "Clubs K", "Hearts A", "Clubs 3" }, 2)]
     [InlineData("a trump over the led suit", new[] { "Clubs T", "Clubs A", "Spades 2", "Clubs 3" }, 3)]
     [InlineData("the higher trump", new[] { "Clubs T", "Spades 5", "Spades 9", "Clubs 3" }, 3)]
-    public void T7_SeniorCardWinsTheTrickShowsItsCrownAndLeads(string rule, string[] trick, int winner)
+    public void SeniorCardWinsTheTrickShowsItsCrownAndLeads(string rule, string[] trick, int winner)
     {
         SetTable("Spades", 4, 4, trick.Take(3).ToArray());
         Stack("CurrentTrickViewer").Push(Card(trick[3]), 4);
@@ -89,7 +89,7 @@ public class TableRuleTests
     [InlineData("a first win is only remembered", 8, 3, "Clubs K", 0, 0)]
     [InlineData("not before the third trick", 4, 2, "Clubs K", 0, 0)]
     [InlineData("held back after an ace's win", 8, 2, "Clubs A", 1, 0)]
-    public void T7_PileIsCollectedByASeatWinningTwiceRunning(string rule, int pileCards, int previousSenior, string winningCard, int noTrickWithAce, int tricks)
+    public void PileIsCollectedByASeatWinningTwiceRunning(string rule, int pileCards, int previousSenior, string winningCard, int noTrickWithAce, int tricks)
     {
         PlayerPrefs.SetInt("NoTrickWithAce", noTrickWithAce);
         SetTable("Spades", pileCards, 4, new[] { "Clubs T", winningCard, "Clubs 3" }, previousSenior);

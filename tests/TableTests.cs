@@ -25,7 +25,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T1_DeckIsRevealedAndFiveCardsGoToEachSeatFromTheSelector()
+    public void DeckIsRevealedAndFiveCardsGoToEachSeatFromTheSelector()
     {
         Play.Start(3, seed: 1, rungSelector: 1);
         Play.Wait(2);
@@ -40,7 +40,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T2_TappedSuitBecomesTrumpAndTheRestIsDealtOnceAndSorted()
+    public void TappedSuitBecomesTrumpAndTheRestIsDealtOnceAndSorted()
     {
         Play.Start(3, seed: 1, rungSelector: 1);
         Play.Wait(7.5f);
@@ -62,7 +62,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T3_ComputerSelectorPicksTheSuitOfItsHighestCard()
+    public void ComputerSelectorPicksTheSuitOfItsHighestCard()
     {
         Play.Start(3, seed: 2, rungSelector: 3);
         Play.Wait(7.5f);
@@ -91,7 +91,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T4_WithoutATenTheDealAgainButtonRedeals()
+    public void WithoutATenTheDealAgainButtonRedeals()
     {
         CardStack dealer = StartWithoutATen();
 
@@ -105,7 +105,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T4_ChoosingASuitHidesTheDealAgainButton()
+    public void ChoosingASuitHidesTheDealAgainButton()
     {
         StartWithoutATen();
         Play.Tap("Diamonds");
@@ -113,7 +113,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T5_FirstTapRaisesSecondPlaysAndOutOfTurnOnlySounds()
+    public void FirstTapRaisesSecondPlaysAndOutOfTurnOnlySounds()
     {
         Deal(1, "Hearts");
         GameObject card = Play.MyCards()[3];
@@ -139,7 +139,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T5_ACardOffTheLedSuitShowsWrongCardPanelForTwoSeconds()
+    public void ACardOffTheLedSuitShowsWrongCardPanelForTwoSeconds()
     {
         Deal(1, "Hearts");
         Assert.True(Play.PlayUntil(() => GameManager.SurRung != string.Empty
@@ -155,7 +155,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T5_TrumpingALedSuitShowsTheCutSplash()
+    public void TrumpingALedSuitShowsTheCutSplash()
     {
         Deal(1, "Hearts");
         Assert.True(Play.PlayUntil(() => GameManager.SurRung != string.Empty && GameManager.SurRung != GameManager.Rung
@@ -171,7 +171,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T7_T8_AWholeHandEndsOnTheWinningPanelWithTheTeamScore()
+    public void AWholeHandEndsOnTheWinningPanelWithTheTeamScore()
     {
         Deal(1, "Hearts");
         Play.PlayUntil(() => false);
@@ -192,7 +192,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T9_PlayAgainKeepsTheScoreAndDealsANewHand()
+    public void PlayAgainKeepsTheScoreAndDealsANewHand()
     {
         Deal(1, "Hearts");
         Play.PlayUntil(() => false);
@@ -209,7 +209,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T10_TappingTheCurrentTrickShowsAndHidesItsCards()
+    public void TappingTheCurrentTrickShowsAndHidesItsCards()
     {
         Deal(1, "Hearts");
         Play.PlayUntil(() => View("CurrentTrickViewer").cardObjectList.Count == 3);
@@ -224,7 +224,7 @@ public class TableTests
     }
 
     [Fact]
-    public void T11_ThreeDistinctOpponentsWithNamesAndAvatars()
+    public void ThreeDistinctOpponentsWithNamesAndAvatars()
     {
         Play.Start(3, seed: 5);
         Play.Wait(0.1f);
