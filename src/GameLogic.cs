@@ -464,7 +464,7 @@ public class GameLogic : MonoBehaviour
 
         foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView>().cardObjectList)
         {
-            if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Trump
+            if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Led suit
             {
                 count++;
             }
@@ -474,7 +474,7 @@ public class GameLogic : MonoBehaviour
         {
             foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView>().cardObjectList)
             {
-                if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Trump
+                if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Led suit
                 {
                     if (SelectedCardObject == null)
                     {
@@ -563,7 +563,7 @@ public class GameLogic : MonoBehaviour
 
         foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView>().cardObjectList)
         {
-            if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Trump
+            if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Led suit
             {
                 count++;
             }
@@ -572,7 +572,7 @@ public class GameLogic : MonoBehaviour
         {
             foreach (GameObject cardObject in GameObject.Find(player).GetComponent<CardStackView>().cardObjectList)
             {
-                if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Trump
+                if (cardObject != null && cardObject.GetComponent<CardModel>().cardGroup == GameManager.SurRung) // Led suit
                 {
                     if (SelectedCardObject == null)
                     {
