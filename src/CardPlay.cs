@@ -77,24 +77,24 @@ public class CardPlay: MonoBehaviour
 	/// it unchanged.
 	/// </summary>
 	public void CheckSenior(){
-		foreach (GameObject gameObject in GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList) {
+		foreach (GameObject card in GameObject.Find("CurrentTrickViewer").GetComponent<CardStackView>().cardObjectList) {
 			if (SeniorObject == null) {
-				SeniorObject = gameObject;
+				SeniorObject = card;
 			} else {
-				if (gameObject.GetComponent<CardModel> ().cardGroup == GameManager.SurRung || gameObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
+				if (card.GetComponent<CardModel> ().cardGroup == GameManager.SurRung || card.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
 					if (SeniorObject.GetComponent<CardModel> ().cardGroup == GameManager.SurRung && SeniorObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
-						if (gameObject.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
-							SeniorObject = gameObject;
+						if (card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
+							SeniorObject = card;
 						}
 					} else if (SeniorObject.GetComponent<CardModel> ().cardGroup == GameManager.SurRung) {
-						if (gameObject.GetComponent<CardModel> ().cardGroup == GameManager.SurRung && gameObject.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
-							SeniorObject = gameObject;
-						} else if (gameObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
-							SeniorObject = gameObject;
+						if (card.GetComponent<CardModel> ().cardGroup == GameManager.SurRung && card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
+							SeniorObject = card;
+						} else if (card.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
+							SeniorObject = card;
 						}
-					} else if (SeniorObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung && gameObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
-						if (gameObject.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
-							SeniorObject = gameObject;
+					} else if (SeniorObject.GetComponent<CardModel> ().cardGroup == GameManager.Rung && card.GetComponent<CardModel> ().cardGroup == GameManager.Rung) {
+						if (card.GetComponent<CardModel> ().cardRank > SeniorObject.GetComponent<CardModel> ().cardRank) {
+							SeniorObject = card;
 						}
 					}
 				}
