@@ -24,7 +24,7 @@ public class DebugDealer : MonoBehaviour
     int extraShuffleCount = 0;
 
     List<int> sortedCards;
-    List<int> newCards;
+    List<int> dealtCards;
     /// <summary>
     /// Read once at construction. Update overwrites it from GameManager.RungSelector every frame,
     /// so a value passed to DealCards lasts only until the next frame.
@@ -703,37 +703,37 @@ public class DebugDealer : MonoBehaviour
     }
 
     /// <summary>
-    /// newCards keeps the hand's order from before sorting. Sort uses it to find where each sorted
+    /// dealtCards keeps the hand's order from before sorting. Sort uses it to find where each sorted
     /// value sits in cardObjectList, which still follows the dealt order.
     /// </summary>
     void SortCards()
     {
         sortedCards = GameObject.Find("Player1").GetComponent<CardStack>().cards;
-        newCards = new List<int>();
+        dealtCards = new List<int>();
 
         for (int i = 0; i < sortedCards.Count; i++)
         {
-            newCards.Add(sortedCards[i]);
+            dealtCards.Add(sortedCards[i]);
         }
 
         sortedCards.Sort();
-        Sort(sortedCards, newCards);
+        Sort(sortedCards, dealtCards);
     }
 
     /// <summary>
     /// For each position i in sorted order, finds the matching card's dealt index and slides that
-    /// card to slot i. A value missing from newCards falls back to index 0. With duplicate values
+    /// card to slot i. A value missing from dealtCards falls back to index 0. With duplicate values
     /// the last match wins, so both map to one card. Null slots (played cards) are skipped, but
     /// they still take up a position.
     /// </summary>
-    void Sort(List<int> sortedCards, List<int> newCards)
+    void Sort(List<int> sortedCards, List<int> dealtCards)
     {
         for (int i = 0; i < sortedCards.Count; i++)
         {
             int index = 0;
-            for (int j = 0; j < newCards.Count; j++)
+            for (int j = 0; j < dealtCards.Count; j++)
             {
-                if (sortedCards[i] == newCards[j])
+                if (sortedCards[i] == dealtCards[j])
                 {
                     index = j;
                 }
@@ -779,7 +779,7 @@ public class DebugDealer : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the sortedCards and newCards from the last SortCards call, so SortCards must run first.
+    /// Uses the sortedCards and dealtCards from the last SortCards call, so SortCards must run first.
     /// </summary>
     void ShowHideCards()
     {
@@ -789,7 +789,7 @@ public class DebugDealer : MonoBehaviour
         }
         else if (extraShuffleCount == 1)
         {
-            Sort(sortedCards, newCards);
+            Sort(sortedCards, dealtCards);
         }
         else
         {

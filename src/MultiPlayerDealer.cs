@@ -17,7 +17,7 @@ public class MultiPlayerDealer : MonoBehaviour
 	AudioSource audio;
 
 	int extraShuffleCount;
-	List<int> sortedCards , newCards;
+	List<int> sortedCards , dealtCards;
 
 	public GameObject BtnDealAgain;
 
@@ -579,16 +579,16 @@ public class MultiPlayerDealer : MonoBehaviour
 
 	void SortCards(){
 
-		// newCards keeps the hand in dealt order so that, after sorting, each value can be traced
+		// dealtCards keeps the hand in dealt order so that, after sorting, each value can be traced
 		// back to its dealt position.
 		sortedCards = GameObject.Find ("Player1").GetComponent<CardStack> ().cards;
-		newCards = new List<int> ();
+		dealtCards = new List<int> ();
 		for (int i = 0; i < sortedCards.Count; i++) {
-			newCards.Add (sortedCards [i]);
+			dealtCards.Add (sortedCards [i]);
 		}
 
 		sortedCards.Sort ();
-		Sort (sortedCards, newCards);
+		Sort (sortedCards, dealtCards);
 
 	}
 
@@ -596,12 +596,12 @@ public class MultiPlayerDealer : MonoBehaviour
 	/// cardObjectList is indexed by a card's position in the unsorted list. For duplicate values
 	/// the last matching position wins. A value with no match falls back to position 0.
 	/// </summary>
-	void Sort(List<int> sortedCards, List<int> newCards){
+	void Sort(List<int> sortedCards, List<int> dealtCards){
 		for (int i = 0; i < sortedCards.Count; i++) {
 
 			int index = 0;
-			for (int j = 0; j < newCards.Count; j++) {
-				if (sortedCards [i] == newCards [j]) {
+			for (int j = 0; j < dealtCards.Count; j++) {
+				if (sortedCards [i] == dealtCards [j]) {
 					index = j;
 				}
 
@@ -659,7 +659,7 @@ public class MultiPlayerDealer : MonoBehaviour
 		if (extraShuffleCount == 0) {
 			HideCards ();
 		}else if(extraShuffleCount == 1){
-			Sort (sortedCards, newCards);
+			Sort (sortedCards, dealtCards);
 		}else {
 			ShowCards ();
 		}
